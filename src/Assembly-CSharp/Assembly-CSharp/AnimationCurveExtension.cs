@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public static class AnimationCurveExtension {
+    public static float EndTime(this AnimationCurve animationCurve) { return 0f; }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public static class AnimatorExtension {
+    public static bool IsEnd(this Animator self, int layerIndex = 0) { return false; }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public static class AudioSourceExtensions {
+    public static void SetVolume(this AudioSource self, float volume) { }
+}

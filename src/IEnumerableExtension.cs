@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+public static class IEnumerableExtension
+{
+    public static int NearestLess( this IEnumerable<int> self, int target )
+    {
+        return self.Aggregate( ( min, c ) => Math.Abs( target - c ) < Math.Abs( target - min ) && c < target ? c : min );
+    }
+
+    public static IEnumerable<T> OrEmptyIfNull<T>( this IEnumerable<T> collection )
+    {
+        return collection == null ? Enumerable.Empty<T>() : collection;
+    }
+}

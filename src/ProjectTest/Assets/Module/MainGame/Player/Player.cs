@@ -1,0 +1,329 @@
+#region Namespaces.
+
+using System.Collections.Generic;
+using UnityEngine;
+
+#endregion
+
+/// <summary>
+/// プレイヤー
+/// </summary>
+public class Player : MonoBehaviour
+{
+	[SerializeField]
+	PlayerParam m_PlayerParam;
+	
+	[SerializeField]
+	PlayerMover m_PlayerMover;
+
+	[SerializeField]
+	Hole m_Hole;
+	
+	[SerializeField]
+	Libraries.Transforms.Scaler.Scaler m_PlayerScaler;
+	
+	[SerializeField]
+	FillSprite m_GaugeFillSprite;
+	
+	[SerializeField]
+	Transform m_TimerPivot;
+	
+	[SerializeField]
+	Transform m_PointPivot;
+	
+	[SerializeField]
+	ParticleSystem m_LevelUpEffect;
+
+	int m_Level;
+
+	public int Level => m_Level;
+	public float EXP { get; private set; }
+	public bool IsInitialized { get; private set; }
+
+	PlayerDataTable.Data m_CurrLevelData;
+	PlayerDataTable.Data m_NextLevelData;
+	List<IHoleContactor> m_HoleContactorList;
+
+	public Transform TimerPivot => m_TimerPivot;
+	public Transform PointPivot => m_PointPivot;
+
+	public System.Action<int> OnChangedLevelAction { get; set; }
+
+	public void Init()
+	{
+#if UNITY_ANDROID && !UNITY_EDITOR
+		if(!(SingletonMonoBehaviour<SceneManager>.Instance.CurrSceneData as MainGameSceneData).JoyStickEnabled)
+		{
+			var skyMap = FindObjectOfType<Libraries.Utilities.SkyMap.SkyMap>();
+			
+			if(skyMap != null)
+			{
+				var positionController = skyMap.GetComponent<Libraries.Utilities.SkyMap.PositionController>();
+
+				if(positionController != null)
+				{
+					positionController.AddMover(GetComponent<IMover>());
+				}
+			}
+		}
+#endif
+		m_HoleContactorList = new List<IHoleContactor>();
+		
+		EXP = 0.0f;
+		
+		m_Level = 1;
+		m_CurrLevelData = PlayerDataTable.Instance.GetData(Level);
+		UpdateGauge();
+		
+		m_PlayerMover.SetMoveSpeed(m_PlayerParam.MoveSpeed + m_CurrLevelData.MoveSpeed);
+		m_PlayerScaler.SetSource(m_PlayerScaler.TransformCache.localScale.x);
+		m_PlayerScaler.SetTarget(m_CurrLevelData.Scale);
+		m_PlayerScaler.SetDuration(m_PlayerParam.HoleScaleTime);
+		
+		m_PlayerMover.SetEnableMove(false);
+		
+		m_Hole.SetSize(m_CurrLevelData.HoleSize);
+
+		{
+			var holeData = new Hole.Data()
+			{
+				Size = m_CurrLevelData.HoleSize	
+			};
+			m_Hole.Init(holeData);
+		}
+		
+		IsInitialized = true;
+	}
+
+	public void StartMove()
+	{
+		m_PlayerMover.SetEnableMove(true);
+	}
+
+	public void StopMove()
+	{
+		m_PlayerMover.SetEnableMove(false);
+	}
+
+	public void SetEXP(float value)
+	{
+		EXP = Mathf.Clamp(value, 0.0f, m_CurrLevelData.ToNextLevelExp);
+		UpdateLevel();
+		UpdateGauge();
+	}
+
+	public void AddEXP(float value)
+	{
+		SetEXP(EXP + value);
+	}
+
+	public void UpdateLevel()
+	{
+		if(EXP >= m_CurrLevelData.ToNextLevelExp)
+		{
+			m_Level += 1;
+		
+			var currLevelData = PlayerDataTable.Instance.GetData(Level);
+			
+			if(currLevelData != null)
+			{
+				m_CurrLevelData = currLevelData;
+			}
+            else
+            {
+	            m_CurrLevelData = new PlayerDataTable.Data()
+	            {
+		            Id = 0,
+		            ToNextLevelExp = float.MaxValue,
+		            Scale = m_CurrLevelData.Scale,
+		            MoveSpeed = m_CurrLevelData.MoveSpeed,
+		            HoleSize = m_CurrLevelData.HoleSize,
+	            };
+            }
+			
+			SimpleAudioPlayer.Instance.PlaySE("se_level_up_0");
+			
+			Libraries.Effects.EffectUtility.Play(this, m_LevelUpEffect.gameObject, transform.position);
+			
+			var nextLevelData = PlayerDataTable.Instance.GetData(Level + 1);
+
+			if(nextLevelData != null)
+			{
+				m_NextLevelData = nextLevelData;
+				
+				SetEXP(EXP - m_CurrLevelData.ToNextLevelExp);
+
+				m_PlayerMover.SetMoveSpeed(m_PlayerParam.MoveSpeed + m_CurrLevelData.MoveSpeed);
+				m_PlayerScaler.SetSource(m_PlayerScaler.TransformCache.localScale.x);
+				m_PlayerScaler.SetTarget(m_CurrLevelData.Scale);
+
+				m_Hole.SetSize(m_CurrLevelData.HoleSize);
+							
+				var holeData = new Hole.Data()
+				{
+					Size = PlayerDataTable.Instance.GetData(Level).HoleSize
+				};
+				m_Hole.Init(holeData);
+			}
+			else
+			{
+				SetEXP(m_CurrLevelData.ToNextLevelExp);
+			}
+			
+			OnChangedLevelAction?.Invoke(Level);
+		}
+	}
+
+	public void UpdateGauge()
+	{
+		if(IsInitialized)
+		{
+			m_GaugeFillSprite.SetFillAmount(EXP / m_CurrLevelData.ToNextLevelExp);
+		}
+	}
+
+	void UpdateHole()
+	{
+		//地面のオブジェクトがプレイヤーに重なっていたら、穴に付随しているコライダー判定がなくなるので、手動で判定を行う
+		var colliders = new Collider[20];
+		
+		int resultCount = Physics.OverlapSphereNonAlloc(
+			transform.localPosition,
+			m_Hole.SphereCollider.radius * transform.localScale.x,
+			colliders
+		);
+
+		// 判定に使用したコライダーを削る
+		System.Array.Resize(ref colliders, resultCount);
+
+		// 穴の最深にいたIHoleContactor
+		IHoleContactor deepestHoleContractorY = null;
+		var isExsitDown = false;
+			
+		foreach(var hitObj in colliders)
+		{
+			//穴に付随している判定は弾く
+			if(GameController.Instance.EntityHoleSharedInstance.MeshCollider == hitObj) continue;
+			
+			var contactor = hitObj.GetComponent<Collider>().attachedRigidbody.GetComponent<IHoleContactor>();
+
+			if(contactor != null)
+			{
+				if(deepestHoleContractorY == null)
+				{
+					deepestHoleContractorY = contactor;
+					isExsitDown = true;
+					continue;
+				}
+					
+				//最深にいる落下可能なデータと比較
+				if(contactor.IsDown)
+				{
+					isExsitDown = true;
+					
+					if(contactor.HolePivot.position.y < deepestHoleContractorY.HolePivot.position.y)
+					{
+						deepestHoleContractorY = contactor;
+					}
+				}
+				else
+				{
+					if(!isExsitDown)
+					{
+						if(contactor.HolePivot.position.y < deepestHoleContractorY.HolePivot.position.y)
+						{
+							deepestHoleContractorY = contactor;
+						}
+					}
+				}
+			}
+		}
+		
+		foreach(var hitObj in colliders)
+		{
+			//穴に付随している判定は弾く
+			if(GameController.Instance.EntityHoleSharedInstance.MeshCollider == hitObj) continue;
+			
+			var contactor = hitObj.GetComponent<Collider>().attachedRigidbody.GetComponent<IHoleContactor>();
+
+			if(contactor != null)
+			{
+				if(!m_HoleContactorList.Contains(contactor))
+				{
+					OnEneterContactorHole(contactor);
+
+					//最深にいるIHoleContactor(もっとも穴を通過している)
+					if(contactor == deepestHoleContractorY)
+					{
+						Status status = contactor.Status;
+						
+						//最深のIHoleContactorがDownが不可の場合
+						if(!contactor.IsDown)
+						{
+							//下がるものが他にもいるか
+							foreach(var holeContactor in m_HoleContactorList)
+							{
+								if(holeContactor.IsDown)
+								{
+									//穴の下がるタイプのコンタクト先が指す最深点と、落ちるか不可能なコンタクト先が指す最深点が等しかったら、フラグを立てたものにする
+									if(contactor.HolePivot.position == holeContactor.HolePivot.position)
+									{
+										status = holeContactor.Status;
+									}
+									else
+									{
+										if(contactor.HolePivot.position.y < holeContactor.HolePivot.position.y)
+										{
+											status = holeContactor.Status;
+										}
+									}
+								}
+							}
+						}
+						
+						m_Hole.SetStatus(status);
+					}
+				}
+			}
+		}
+		
+		for(int i = m_HoleContactorList.Count - 1; i >= 0; i--)
+		{
+			var hitObjExist = false;
+				
+			foreach(var hitObj in colliders)
+			{
+				//穴に付随している判定は弾く
+				if(GameController.Instance.EntityHoleSharedInstance.MeshCollider == hitObj) continue;
+				
+				var contactor = hitObj.GetComponent<Collider>().attachedRigidbody.GetComponent<IHoleContactor>();
+
+				if(contactor != null)
+				{
+					// 取得したデータが一つでも存在するコンタクト先と一致したらフラグをオンにして終了
+					if(contactor == m_HoleContactorList[i])  
+					{
+						hitObjExist = true;
+						break;   
+					}
+				}
+			}
+				
+			// 判定したコンタクト先が含まれていない場合はリストから削除
+			if(!hitObjExist)
+			{
+				OnExitContactorHole(m_HoleContactorList[i]);
+			}
+		}
+	}
+
+	void OnEneterContactorHole(IHoleContactor contactor)
+	{
+		m_HoleContactorList.Add(contactor);
+	}
+
+	void OnExitContactorHole(IHoleContactor contactor)
+	{
+		m_HoleContactorList.Remove(contactor);
+	}
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+public class MonsterCounter {
+	Dictionary<int, int> m_CountTable = new Dictionary<int, int>();
+	public void AddCount(int typeId, int value) {
+		if (m_CountTable.ContainsKey(typeId)) {
+			m_CountTable[typeId] += value;
+		} else {
+			m_CountTable[typeId] = value;
+		}
+	}
+	public void SetCount(int typeId, int value) {
+		m_CountTable[typeId] = value;
+	}
+	public bool TryGetCount(int typeId, out int count) {
+		return m_CountTable.TryGetValue(typeId, out count);
+	}
+	public bool TryGetTypeIds(out int[] typeIds) {
+		typeIds = new int[m_CountTable.Keys.Count];
+		m_CountTable.Keys.CopyTo(typeIds, 0);
+		return typeIds.Length > 0;
+	}
+	public int GetTotalCount() {
+		var num = 0;
+		var values = m_CountTable.Values;
+		foreach (var item in values) {
+			num += item;
+		}
+		return num;
+	}
+}

@@ -1,0 +1,509 @@
+using System;
+using System.Collections.Generic;
+using Common.StateManagment;
+using Cinemachine;
+using DUCK;
+using Games.Scenes.MainGame.Battle.UIs;
+using UnityEngine;
+
+namespace Games.Scenes.MainGame.Battle
+{
+    /// <summary>
+    /// バトル管理
+    /// </summary>
+    public class BattleManager : MonoBehaviour
+    {
+        /// <summary>
+        /// ステート
+        /// </summary>
+        private enum State
+        {
+            /// <summary>
+            /// なし
+            /// </summary>
+            None = 0,
+            /// <summary>
+            /// フェードアウト
+            /// </summary>
+            FadeOut,
+            /// <summary>
+            /// セットアップ
+            /// </summary>
+            Setup,
+            /// <summary>
+            /// フェードイン
+            /// </summary>
+            FadeIn,
+            /// <summary>
+            /// 開始演出
+            /// </summary>
+            Opening,
+            /// <summary>
+            /// プレイ中
+            /// </summary>
+            Play,
+            /// <summary>
+            /// 勝利開始
+            /// </summary>
+            WinBegin,
+            /// <summary>
+            /// 勝利
+            /// </summary>
+            Win,
+            /// <summary>
+            /// 敗北開始
+            /// </summary>
+            LoseBegin,
+            /// <summary>
+            /// 敗北
+            /// </summary>
+            Lose,
+        }
+
+        /// <summary>
+        /// セットアップアクション(初期化時にモンスターの配置を行う)
+        /// </summary>
+        public Action OnSetupAction { get; set; } = null;
+
+        [SerializeField]
+        private BattleMonsterList m_PlayerMonsterList;
+        [SerializeField]
+        private BattleSpawner m_MonsterSpawner;
+        [SerializeField]
+        private Transform m_MonsterRoot;
+        [SerializeField]
+        private BattleMonsterEnemy m_BattleMonsterEnemy;
+        [SerializeField]
+        private Transform m_ContactPoint;
+        [SerializeField]
+        private NavMeshSurfaceCreator m_NavMeshSurfaceCreator;
+        [SerializeField]
+        private CinemachineVirtualCamera m_BattleVCAM;
+        [SerializeField]
+        private CinemachineVirtualCamera m_LoseVCAM;
+        [SerializeField]
+        private SimpleAnimation m_LoseAnimation;
+
+        private StateManager<int> m_StateManager = null;
+        private BattleUI m_BattleUI = null;
+
+        private bool m_IsBattle = false;
+        private MonsterCounter m_CollectMonsterCounter = null;
+        private int m_StartMonsterCount = 0;
+        private int m_DeadMonsterCount = 0;
+
+        private Action<bool> OnResultAction = null;
+
+        /// <summary>
+        /// 毎フレーム更新
+        /// </summary>
+        private void Update()
+        {
+            if (!this.m_IsBattle)
+            {
+                return;
+            }
+
+            this.m_StateManager.Update();
+        }
+
+        /// <summary>
+        /// 初期化
+        /// </summary>
+        public void Init(MonsterCounter monsterCounter, BattleUI battleUI)
+        {
+            this.m_BattleUI = battleUI;
+            this.m_MonsterSpawner.Clear();
+            this.m_CollectMonsterCounter = monsterCounter;
+            this.m_StartMonsterCount = this.m_CollectMonsterCounter.GetAllCount();
+
+            int entryCount = Mathf.Min(
+                this.m_StartMonsterCount, BattleConstant.BATTLE_MAX_JOIN);
+
+            this.m_MonsterSpawner.SetSpawnCount(entryCount);
+
+            List<(int type, float power)> spawnMosnterParams =
+                new List<(int, float)>(entryCount);
+
+            int collectCount = 0;
+            var allMonsters = this.m_CollectMonsterCounter.GetAllMonster();
+            foreach (var collectMonster in allMonsters)
+            {
+                for (var count = 0; count < allMonsters[collectMonster.Key]; ++count)
+                {
+                    spawnMosnterParams.Add(
+                        (collectMonster.Key, GameDataManager.Instance.GameData.MonsterPowerParams[collectMonster.Key]));
+
+                    if (++collectCount >= BattleConstant.BATTLE_MAX_JOIN)
+                    {
+                        break;
+                    }
+                }
+
+                if (collectCount >= BattleConstant.BATTLE_MAX_JOIN)
+                {
+                    break;
+                }
+            }
+
+            this.m_MonsterSpawner.Create(spawnMosnterParams, this.m_MonsterRoot);
+            this.m_StateManager = new StateManager<int>((int)State.None);
+            this.m_StateManager.AddState((int)State.FadeOut, this.FadeOutState);
+            this.m_StateManager.AddState((int)State.Setup, this.SetupState);
+            this.m_StateManager.AddState((int)State.FadeIn, this.StartupFadeInState);
+            this.m_StateManager.AddState((int)State.Opening, this.OpeningState);
+            this.m_StateManager.AddState((int)State.Play, this.PlayState);
+            this.m_StateManager.AddState((int)State.WinBegin, this.WinBeginState);
+            this.m_StateManager.AddState((int)State.Win, this.WinState);
+            this.m_StateManager.AddState((int)State.LoseBegin, this.LoseBeginState);
+            this.m_StateManager.AddState((int)State.Lose, this.LoseState);
+        }
+
+        /// <summary>
+        /// 処理開始
+        /// </summary>
+        public void StartBehaviour(Action<bool> onResultAction)
+        {
+            this.OnResultAction = onResultAction;
+            this.m_StateManager.SetState((int)State.FadeOut);
+            this.m_IsBattle = true;
+        }
+
+        /// <summary>
+        /// プレイヤーモンスターが全滅したか
+        /// </summary>
+        private bool IsAllDeadMonsterPlayer()
+        {
+            return this.m_DeadMonsterCount >= this.m_StartMonsterCount;
+        }
+
+        /// <summary>
+        /// 勝ち演出を開始
+        /// </summary>
+        private void StartWinDirection()
+        {
+            this.m_StateManager.SetState((int)State.WinBegin);
+        }
+
+        /// <summary>
+        /// 負け演出を開始
+        /// </summary>
+        private void StartLoseDirection()
+        {
+            this.m_StateManager.SetState((int)State.LoseBegin);
+        }
+
+        /// <summary>
+        /// フェードアウトステート
+        /// </summary>
+        private int FadeOutState()
+        {
+            float time = 0.5f;
+            FadeSystem.FadeOutOfImage(time);
+            Sequence seq = new Sequence();
+            seq.AppendInterval(time);
+            seq.AppendCallback(() =>
+            {
+                this.m_BattleUI.gameObject.SetActive(true);
+                this.m_LoseVCAM.gameObject.SetActive(false);
+                this.m_BattleVCAM.gameObject.SetActive(true);
+                this.m_BattleUI.WinResultLoseGroupUI.gameObject.SetActive(false);
+                this.m_BattleUI.UnitButtonGroupUI.gameObject.SetActive(true);
+                this.m_BattleUI.UnitButtonGroupUI.Init(this.OnClickedUnitButton);
+                ApplyUnitUI();
+                FadeSystem.FadeInToImage(time);
+                seq.AppendInterval(time);
+                seq.AppendCallback(() =>
+                {
+                    this.m_StateManager.SetState((int)State.Setup);
+                });
+            });
+            seq.Play();
+            return 0;
+        }
+
+        /// <summary>
+        /// セットアップステート
+        /// </summary>
+        private int SetupState()
+        {
+            this.OnSetupAction?.Invoke();
+
+            this.m_BattleUI.UnitButtonGroupUI.OnActiveButtonTypes(this.m_MonsterSpawner.GetMonsters());
+
+            this.m_NavMeshSurfaceCreator.CreateNavMeshSurface(
+                (list) =>
+                {
+                    this.m_MonsterSpawner.SpawnSort(list.Count);
+                });
+
+            ApplyUnitUI();
+
+            this.m_StateManager.SetState((int)State.FadeIn);
+            FadeSystem.FadeInToImage(0.5f);
+            return 0;
+        }
+
+        /// <summary>
+        /// 起動演出のフェードイン
+        /// </summary>
+        private int StartupFadeInState()
+        {
+            this.m_BattleVCAM.gameObject.SetActive(true);
+            this.m_LoseVCAM.gameObject.SetActive(false);
+            this.m_MonsterSpawner.SmashingMonstersAll(() =>
+            {
+                var enemy = Instantiate(m_BattleMonsterEnemy, this.m_MonsterRoot);
+                enemy.Init();
+                enemy.SetContactPoint(this.m_ContactPoint);
+
+                enemy.OnAttackAction += OnAttackPlayer;
+                enemy.OnDeadAction += OnDeadEnemy;
+                enemy.OnWinAction += OnWinEnemy;
+
+                this.m_MonsterSpawner.AddMonster(enemy);
+
+                this.m_StateManager.SetState((int)State.Opening);
+
+                this.m_BattleUI.PlayBattleStart(() =>
+                {
+                    this.m_StateManager.SetState((int)State.Play);
+                });
+            });
+            return 0;
+        }
+
+        /// <summary>
+        /// 開始演出に移行
+        /// </summary>
+        private int OpeningState()
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// プレイ中
+        /// </summary>
+        private int PlayState()
+        {
+            if (this.IsAllDeadMonsterPlayer())
+            {
+                this.StartLoseDirection();
+            }
+            else
+            {
+                foreach (var monster in this.m_MonsterSpawner.GetMonsters())
+                {
+                    if (monster == null)
+                    {
+                        continue;
+                    }
+
+                    if (monster is BattleMonsterEnemy enemy)
+                    {
+                        continue;
+                    }
+
+                    (monster as BattleMonsterPlayer).Update();
+                }
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// 勝利演出の開始
+        /// </summary>
+        private int WinBeginState()
+        {
+            float time = 0.5f;
+            FadeSystem.FadeOutOfImage(time);
+
+            this.m_BattleVCAM.gameObject.SetActive(false);
+            this.m_LoseVCAM.gameObject.SetActive(false);
+            this.m_BattleUI.WinResultLoseGroupUI.gameObject.SetActive(false);
+
+            Sequence seq = new Sequence();
+            seq.AppendInterval(time);
+            seq.AppendCallback(() =>
+            {
+                this.m_BattleUI.UnitButtonGroupUI.gameObject.SetActive(false);
+                FadeSystem.FadeInToImage(time);
+                this.m_MonsterRoot.position = Vector3.zero;
+
+                seq.AppendInterval(time);
+                seq.AppendCallback(() =>
+                {
+                    this.m_LoseAnimation.GetAnimationNames().ForEach(name =>
+                    {
+                        this.m_LoseAnimation.Play(name, false);
+                    });
+                    this.m_BattleUI.WinResultLoseGroupUI.gameObject.SetActive(true);
+                    this.m_StateManager.SetState((int)State.Win);
+                });
+            });
+            seq.Play();
+
+            return 0;
+        }
+
+        /// <summary>
+        /// 勝利時の演出
+        /// </summary>
+        private int WinState()
+        {
+            foreach (var monster in this.m_MonsterSpawner.GetMonsters())
+            {
+                if (monster is BattleMonsterPlayer)
+                {
+                    (monster as BattleMonsterPlayer).StartWin();
+                    break;
+                }
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// 負け演出の開始
+        /// </summary>
+        private int LoseBeginState()
+        {
+            float time = 0.5f;
+            FadeSystem.FadeOutOfImage(time);
+            Sequence seq = new Sequence();
+            seq.AppendInterval(time);
+            seq.AppendCallback(() =>
+            {
+                this.m_BattleVCAM.gameObject.SetActive(false);
+                this.m_LoseVCAM.gameObject.SetActive(true);
+                this.m_BattleUI.UnitButtonGroupUI.gameObject.SetActive(false);
+                this.m_MonsterRoot.position = Vector3.zero;
+
+                seq.AppendInterval(time);
+                seq.AppendCallback(() =>
+                {
+                    this.m_StateManager.SetState((int)State.Lose);
+                    this.m_LoseAnimation.GetAnimationNames().ForEach(name =>
+                    {
+                        this.m_LoseAnimation.Play(name, false);
+                    });
+                    this.m_BattleUI.WinResultLoseGroupUI.gameObject.SetActive(true);
+
+                    foreach (var monster in this.m_MonsterSpawner.GetMonsters())
+                    {
+                        if (monster is BattleMonsterEnemy enemy)
+                        {
+                            enemy.StartWin();
+                            break;
+                        }
+                    }
+                });
+            });
+            seq.Play();
+            return 0;
+        }
+
+        /// <summary>
+        /// 負け時の演出
+        /// </summary>
+        private int LoseState()
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// ユニットのUI
+        /// </summary>
+        private void ApplyUnitUI()
+        {
+            int aliveMonsterCount = 0, deadMonsterCount = 0;
+            foreach (var monster in this.m_MonsterSpawner.GetMonsters())
+            {
+                if (monster == null || monster is BattleMonsterEnemy)
+                {
+                    continue;
+                }
+
+                if (monster.HP <= 0f)
+                {
+                    ++deadMonsterCount;
+                    continue;
+                }
+
+                ++aliveMonsterCount;
+            }
+
+            this.m_BattleUI.UnitParamUI.Init(
+                aliveMonsterCount,
+                deadMonsterCount,
+                this.m_StartMonsterCount,
+                this.m_MonsterSpawner.GetCountOfMonsterType(),
+                this.m_CollectMonsterCounter.GetAllMonster(),
+                GameDataManager.Instance.GameData.MonsterPowerParams);
+        }
+
+        /// <summary>
+        /// ユニットボタンが押された
+        /// </summary>
+        private void OnClickedUnitButton(int typeId)
+        {
+            var monster = this.m_MonsterSpawner.CanAddMonsterFromType(typeId);
+            if (monster == null)
+                return;
+
+            monster.Init();
+            monster.SetContactPoint(this.m_ContactPoint);
+            monster.OnAttackAction += OnAttackPlayer;
+            monster.OnDeadAction = () =>
+            {
+                this.OnDeadPlayer(typeId);
+            };
+            this.m_MonsterSpawner.AddMonster(monster);
+            this.ApplyUnitUI();
+            this.m_BattleUI.UnitButtonGroupUI.OnActiveButtonTypes(this.m_MonsterSpawner.GetMonsters());
+        }
+
+        /// <summary>
+        /// プレイヤー開始
+        /// </summary>
+        private void OnStartBattlePlayer()
+        {
+
+        }
+
+        /// <summary>
+        /// プレイヤーの攻撃
+        /// </summary>
+        private void OnAttackPlayer(float atk)
+        {
+            this.m_BattleUI.OnAttackPlayer(atk);
+        }
+
+        /// <summary>
+        /// 敵が死亡
+        /// </summary>
+        private void OnDeadEnemy()
+        {
+            this.StartWinDirection();
+        }
+
+        /// <summary>
+        /// 敵が勝利
+        /// </summary>
+        private void OnWinEnemy()
+        {
+            this.OnResultAction?.Invoke(false);
+        }
+        
+        /// <summary>
+        /// 味方モンスターが倒れた
+        /// </summary>
+        private void OnDeadPlayer(int typeId)
+        {
+            ++this.m_DeadMonsterCount;
+
+            this.ApplyUnitUI();
+        }
+    }
+}
