@@ -3,7 +3,22 @@ using UnityEngine;
 
 public class Hole : MonoBehaviour
 {
+	/// <summary>
+	/// 穴の設定
+	/// </summary>
+	public class Data
+	{
+		public float Size;
+	}
+
 	public bool IsInitialized { get; private set; }
+
+	/// <summary>穴の大きさ(モンスターの落下レベルと比べる)</summary>
+	public float Size { get; private set; }
+
+	public SphereCollider SphereCollider => m_HoleCollider as SphereCollider;
+
+	public MeshCollider MeshCollider => m_GeneratedMeshCollider;
 
 	public Action<IHoleContactor> OnEnterContactorAction { get; set; }
 
@@ -11,26 +26,74 @@ public class Hole : MonoBehaviour
 
 	public void Init(Collider groundCollider)
 	{
+		m_GroundCollider = groundCollider;
+		Init();
 	}
 
 	public void Init()
 	{
+		m_HoleMaterial = m_HoleRenderer.material;
+		SetCanFallMaterial(false);
+		IsInitialized = true;
+	}
+
+	public void Init(Data data)
+	{
+		SetSize(data.Size);
+		Init();
+	}
+
+	public void SetSize(float size)
+	{
+		Size = size;
+		SphereCollider.radius = size / 2f;
+	}
+
+	public void SetStatus(Status status)
+	{
+		SetCanFallMaterial(status == Status.CanFall);
 	}
 
 	public void SetCanFallMaterial(bool canFall)
 	{
+		m_HoleMaterial.SetFloat(PROPATY_CAN_FALL, canFall ? 1f : 0f);
 	}
 
 	private void FixedUpdate()
 	{
+		if (!IsInitialized)
+		{
+			return;
+		}
+		MakeHole2D();
+		Make3DMeshCollider();
 	}
 
 	private void OnTriggerEnter(Collider other)
 	{
+		var contactor = GetContactor(other);
+		if (contactor == null)
+		{
+			return;
+		}
+		OnEnterContactorAction?.Invoke(contactor);
+		contactor.OnHittedHole(true);
 	}
 
 	private void OnTriggerExit(Collider other)
 	{
+		var contactor = GetContactor(other);
+		if (contactor == null)
+		{
+			return;
+		}
+		OnExitContactorAction?.Invoke(contactor);
+		contactor.OnHittedHole(false);
+	}
+
+	private static IHoleContactor GetContactor(Collider other)
+	{
+		return other.attachedRigidbody != null ? other.attachedRigidbody.GetComponent<IHoleContactor>() : null;
 	}
 
 	private void MakeHole2D()

@@ -1,5 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 
 public class MonsterDataTable : SingletonMonoBehaviour<MonsterDataTable> {
     [System.Serializable]
@@ -21,11 +23,16 @@ public class MonsterDataTable : SingletonMonoBehaviour<MonsterDataTable> {
     public Table m_Table;
     public bool IsLoadComplete { get; private set; }
 
-    void Start() { }
+    void Start() { StartCoroutine(TableLoad()); }
 
-    IEnumerator TableLoad() { return null; }
+    IEnumerator TableLoad() {
+        yield return this.LoadAsync<TextAsset>("MonsterDataTable", asset => {
+            m_Table = JsonUtility.FromJson<Table>(asset.text);
+            IsLoadComplete = true;
+        });
+    }
 
-    public Data GetData(int typeId) { return null; }
+    public Data GetData(int typeId) { return m_Table.Elements.FirstOrDefault(data => data.TypeId == typeId); }
 }
 
 public class PlayerDataTable : SingletonMonoBehaviour<PlayerDataTable> {
@@ -35,6 +42,7 @@ public class PlayerDataTable : SingletonMonoBehaviour<PlayerDataTable> {
         public float HoleSize;
         public float MoveSpeed;
         public float NeedEXP;
+        public float Scale;
     }
 
     [System.Serializable]
@@ -47,11 +55,23 @@ public class PlayerDataTable : SingletonMonoBehaviour<PlayerDataTable> {
     public int LevelMin { get; private set; }
     public int LevelMax { get; private set; }
 
-    void Start() { }
+    void Start() { StartCoroutine(TableLoad()); }
 
-    IEnumerator TableLoad() { return null; }
+    IEnumerator TableLoad() {
+        yield return this.LoadAsync<TextAsset>("PlayerDataTable", asset => {
+            m_Table = JsonUtility.FromJson<Table>(asset.text);
+            LevelMin = m_Table.Elements.Min(data => data.Level);
+            LevelMax = m_Table.Elements.Max(data => data.Level);
+            IsLoadComplete = true;
+        });
+    }
 
-    public bool TryGetData(int level, out Data data) { data = null; return false; }
+    public bool TryGetData(int level, out Data data) {
+        data = m_Table.Elements.FirstOrDefault(element => element.Level == level);
+        return data != null;
+    }
+
+    public Data GetData(int level) { return TryGetData(level, out var data) ? data : null; }
 }
 
 public class StageDataTable : SingletonMonoBehaviour<StageDataTable> {
@@ -74,11 +94,19 @@ public class StageDataTable : SingletonMonoBehaviour<StageDataTable> {
     public int StageMin { get; private set; }
     public int StageMax { get; private set; }
 
-    void Start() { }
+    void Start() { StartCoroutine(TableLoad()); }
 
-    IEnumerator TableLoad() { return null; }
+    IEnumerator TableLoad() {
+        yield return this.LoadAsync<TextAsset>("StageDataTable", asset => {
+            m_Table = JsonUtility.FromJson<Table>(asset.text);
+            StageMin = m_Table.Elements.Min(data => data.StageId);
+            StageMax = m_Table.Elements.Max(data => data.StageId);
+            IsLoadComplete = true;
+        });
+    }
 
-    public Data GetData(int stageId) { return null; }
+    // 範囲外のステージは最初か最後のステージのデータ
+    public Data GetData(int stageId) { return GetCreateDataList(Mathf.Clamp(stageId, StageMin, StageMax)).FirstOrDefault(); }
 
-    public List<Data> GetCreateDataList(int stageId) { return null; }
+    public List<Data> GetCreateDataList(int stageId) { return m_Table.Elements.Where(data => data.StageId == stageId).ToList(); }
 }

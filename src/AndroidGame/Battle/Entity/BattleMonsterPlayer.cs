@@ -1,7 +1,7 @@
 using System;
 using Common.StateManagment;
 using Games.Audios;
-using Games.Audios.SEParam;
+using static Games.Audios.SEParam;
 using Games.Effects;
 using UnityEngine;
 using UnityEngine.AI;
@@ -30,6 +30,11 @@ namespace Games.Scenes.MainGame.Battle
             /// <summary>勝利</summary>
             Win,
         }
+
+        /// <summary>戦闘開始とみなす移動地点までの距離</summary>
+        private const float ARRIVAL_DISTANCE = 0.1f;
+        /// <summary>視線の回転の追従率</summary>
+        private const float VIEW_ROTATION_RATE = 0.2f;
 
         /// <summary>ランダムなモンスターの攻撃音</summary>
         private static readonly SEType[] RandomAttackSEs;
@@ -86,12 +91,19 @@ namespace Games.Scenes.MainGame.Battle
         /// <summary>膠着状態とみなす位置</summary>
         private Vector3 m_StagnationPosition = Vector3.zero;
 
+        /// <summary>アニメーションリスト</summary>
+        [SerializeField]
+        private AnimationList m_AnimationList = null;
+
+        /// <summary>現在のモデル</summary>
+        private MonsterModel _GetCurrentMonsterModel => m_ModelRoot.GetComponentInChildren<MonsterModel>();
+
         /// <summary>
         /// 更新
         /// </summary>
-        private void Update()
+        public void Update()
         {
-            m_StateManager.ManagedUpdate();
+            m_StateManager.Update();
         }
 
         /// <summary>
@@ -106,9 +118,10 @@ namespace Games.Scenes.MainGame.Battle
             m_StateManager.AddState((int)State.Battle, BattleState);
             m_StateManager.AddState((int)State.Dead, DeadState);
             m_StateManager.AddState((int)State.Win, WinState);
+            HP = MaxHP;
 
             // ステートを変更
-            m_StateManager.ChangeState((int)State.None);
+            m_StateManager.SetState((int)State.None);
         }
 
         /// <summary>
@@ -129,7 +142,7 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         public void StartWin()
         {
-            m_StateManager.ChangeState((int)State.Win);
+            m_StateManager.SetState((int)State.Win);
         }
 
         /// <summary>
@@ -145,7 +158,7 @@ namespace Games.Scenes.MainGame.Battle
             m_EmitterOffset = transform.position - m_SpawnData.Emitter.position;
 
             // 発生時の移動と大きさを設定
-            m_StateManager.ChangeState((int)State.Spawn);
+            m_StateManager.SetState((int)State.Spawn);
         }
 
         /// <summary>
@@ -181,7 +194,7 @@ namespace Games.Scenes.MainGame.Battle
                 return (int)State.Move;
             }
 
-            return m_StateManager.StateId;
+            return m_StateManager.CurrState;
         }
 
         /// <summary>
@@ -194,6 +207,13 @@ namespace Games.Scenes.MainGame.Battle
             if (m_MovePoint == null)
             {
                 return (int)State.Move;
+            }
+
+            // 移動地点に着いたら戦闘開始
+            if (Vector3.Distance(transform.position, m_MovePoint.position) <= ARRIVAL_DISTANCE)
+            {
+                OnStartBattleAction?.Invoke();
+                return (int)State.Battle;
             }
 
             // NavMesh移動
@@ -285,6 +305,15 @@ namespace Games.Scenes.MainGame.Battle
         /// <returns>ステートId</returns>
         private int BattleState()
         {
+            // クールタイムが満ちたら攻撃
+            m_CoolTime += Time.deltaTime;
+            if (m_CoolTime >= m_MonsterParam.coolTime)
+            {
+                m_CoolTime = 0f;
+                m_Animator.SetTrigger(ANIM_ATTACK);
+                OnAttackAction?.Invoke(m_MonsterParam.atk);
+            }
+
             return (int)State.Battle;
         }
 
@@ -304,7 +333,7 @@ namespace Games.Scenes.MainGame.Battle
                 Destroy(gameObject);
             }
 
-            return m_StateManager.StateId;
+            return m_StateManager.CurrState;
         }
 
         /// <summary>
@@ -313,7 +342,26 @@ namespace Games.Scenes.MainGame.Battle
         /// <returns>ステートId</returns>
         private int WinState()
         {
-            return m_StateManager.StateId;
+            return m_StateManager.CurrState;
+        }
+
+        /// <summary>
+        /// 視線を目標の回転に向ける
+        /// </summary>
+        /// <param name="viewRoot">視線の元</param>
+        /// <param name="targetRotation">目標の回転</param>
+        private void SetViewRotation(Transform viewRoot, Quaternion targetRotation)
+        {
+            viewRoot.rotation = Quaternion.Slerp(viewRoot.rotation, targetRotation, VIEW_ROTATION_RATE);
+        }
+
+        /// <summary>
+        /// 移動地点に向けて移動
+        /// </summary>
+        /// <param name="speed">移動量</param>
+        private void Move(float speed)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, m_MovePoint.position, speed);
         }
 
         /// <summary>
@@ -327,7 +375,7 @@ namespace Games.Scenes.MainGame.Battle
                             () =>
                             {
                                 // 死亡確定状態に変更
-                                m_StateManager.ChangeState((int)State.Dead);
+                                m_StateManager.SetState((int)State.Dead);
 
                                 // 死亡通知
                                 OnDeadAction?.Invoke(TypeId);

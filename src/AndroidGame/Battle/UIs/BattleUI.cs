@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace Games.Scenes.MainGame.Battle.UIs
@@ -13,6 +14,12 @@ namespace Games.Scenes.MainGame.Battle.UIs
         public UnitUI UnitUI => m_UnitUI;
         /// <summary>オープニングUI</summary>
         public OpeningUI OpeningUI => m_OpeningUI;
+        /// <summary>勝敗結果のグループ</summary>
+        public GameObject WinResultLoseGroupUI => m_WinResultLoseGroupUI;
+        /// <summary>ユニットボタンのグループ</summary>
+        public UnitUI UnitButtonGroupUI => m_UnitUI;
+        /// <summary>ユニットのパラメーターUI</summary>
+        public UnitParamUI UnitParamUI => m_UnitParamUI;
 
         /// <summary>UIのCanvasGroup</summary>
         [SerializeField]
@@ -26,6 +33,12 @@ namespace Games.Scenes.MainGame.Battle.UIs
         /// <summary>オープニングUI</summary>
         [SerializeField]
         private OpeningUI m_OpeningUI = null;
+        /// <summary>勝敗結果のグループ</summary>
+        [SerializeField]
+        private GameObject m_WinResultLoseGroupUI = null;
+        /// <summary>ユニットのパラメーターUI</summary>
+        [SerializeField]
+        private UnitParamUI m_UnitParamUI = null;
 
         /// <summary>
         /// 初期化
@@ -34,6 +47,26 @@ namespace Games.Scenes.MainGame.Battle.UIs
         {
             // 表示を無効に変更
             Disp(false);
+            // HPUIの初期化
+            m_HitPointUI.Init();
+        }
+
+        /// <summary>
+        /// バトル開始演出を再生
+        /// </summary>
+        /// <param name="onEnd">終了時</param>
+        public void PlayBattleStart(Action onEnd)
+        {
+            m_OpeningUI.Play(onEnd);
+        }
+
+        /// <summary>
+        /// プレイヤーの攻撃で敵のHPゲージを更新
+        /// </summary>
+        /// <param name="enemyHitPointRate">敵のHPの割合</param>
+        public void OnAttackPlayer(float enemyHitPointRate)
+        {
+            m_HitPointUI.SetGauge(enemyHitPointRate);
         }
 
         /// <summary>

@@ -1,5 +1,3 @@
-using Common.Component;
-using Games.Scenes.MainGame.Player;
 using UnityEngine;
 using UnityEngine.UI;
 

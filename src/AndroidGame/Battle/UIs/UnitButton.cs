@@ -36,6 +36,9 @@ namespace Games.Scenes.MainGame.Battle.UIs
         protected override void Awake()
         {
             base.Awake();
+
+            // ボタン押下時のイベントを登録
+            m_Button.onClick.AddListener(ButtonPressEvent);
         }
 
         /// <summary>

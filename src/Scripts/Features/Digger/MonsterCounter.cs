@@ -1,7 +1,26 @@
+using System;
 using System.Collections.Generic;
 
 public class MonsterCounter {
 	Dictionary<int, int> m_CountTable = new Dictionary<int, int>();
+	int m_MaxValue = int.MaxValue;
+	/// <summary>モンスターが穴に落ちた時(種別, 経験値)</summary>
+	public Action<int, float> OnFalledMonster { get; }
+	public MonsterCounter() {
+	}
+	public MonsterCounter(int maxValue, Action<int, float> onFalledMonster) {
+		m_MaxValue = maxValue;
+		OnFalledMonster = onFalledMonster;
+	}
+	/// <summary>最大数を超えない範囲で種別の数を1増やす</summary>
+	public void Increment(int typeId) {
+		if (GetTotalCount() < m_MaxValue) {
+			AddCount(typeId, 1);
+		}
+	}
+	public Dictionary<int, int> GetAllMonster() {
+		return m_CountTable;
+	}
 	public void AddCount(int typeId, int value) {
 		if (m_CountTable.ContainsKey(typeId)) {
 			m_CountTable[typeId] += value;

@@ -55,6 +55,17 @@ public class MainGame : MonoBehaviour {
 		m_StateManager.AddChangeStateTrigger((int)State.SetupStageLevel, (int)State.Init);
 		m_StateManager.AddChangeStateTrigger((int)State.FadeIn, (int)State.Title);
 		m_StateManager.AddChangeStateTrigger((int)State.CollectPlay, (int)State.CollectFinish);
+		m_StateManager.AddState((int)State.AppInit, AppInitState);
+		m_StateManager.AddState((int)State.SetupStageLevel, SetupStageLevelState);
+		m_StateManager.AddState((int)State.Init, InitState);
+		m_StateManager.AddState((int)State.FadeIn, FadeInState);
+		m_StateManager.AddState((int)State.Title, TitleState);
+		m_StateManager.AddState((int)State.CollectPlay, CollectPlayState);
+		m_StateManager.AddState((int)State.CollectFinish, CollectFinishState);
+		m_StateManager.AddState((int)State.Battle, BattleState);
+		m_StateManager.AddState((int)State.Result, ResultState);
+		m_StateManager.AddState((int)State.NextStage, NextStageState);
+		m_BattleManager.OnSetupAction = OnSetupBattleManager;
 		m_StateManager.SetState((int)State.AppInit);
 	}
 	void Update() {
@@ -340,6 +351,8 @@ public class MainGame : MonoBehaviour {
 				m_MainGameUI.ChangeActiveMainGameResultNode(false);
 				m_MainGameUI.AddCallBack("OnTweeningMainGameNode", OnChangedLevelPlayer);
 				m_MainGameUI.InitMainGameResultNode(monsterDescriptionList, stageDescriptionList);
+				m_BattleManager.Init(StageObjectManager.Instance.EntityMonsterCounter, m_MainGameUI.BattleUI);
+				m_BattleManager.StartBehaviour(FinishBattle);
 				break;
 			}
 			case 1: {
@@ -487,7 +500,7 @@ public class MainGame : MonoBehaviour {
 		m_Player.InvalidateAttack();
 		m_MainGameUI.ChangeActiveBattleTimerNode(false);
 		m_StateManager.SetState((int)State.Result);
-		m_Player.DisableInput();
+		m_Player.StopMove();
 	}
 	float GetLevelRate(int level) {
 		return level switch {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Games.Scenes.MainGame.Battle.UIs
@@ -17,6 +18,16 @@ namespace Games.Scenes.MainGame.Battle.UIs
         private CanvasGroup m_CanvasGroup;
 
         /// <summary>
+        /// クリック時のアクションを設定して初期化を行います。
+        /// </summary>
+        /// <param name="onClickedUnitButtonAction">ユニットボタンがクリックされた際のアクション。</param>
+        public void Init(Action<int> onClickedUnitButtonAction)
+        {
+            this.OnClickedUnitButtonAction = onClickedUnitButtonAction;
+            this.Init();
+        }
+
+        /// <summary>
         /// 初期化を行います。
         /// </summary>
         public void Init()
@@ -26,7 +37,7 @@ namespace Games.Scenes.MainGame.Battle.UIs
                 var unitButton = this.m_UnitButtons[idx];
 
                 // リスナー登録
-                unitButton.OnClickedUnitButtonAction = this.OnClickedUnitButton;
+                unitButton.Init(this.OnClickedUnitButton);
             }
         }
 
@@ -69,10 +80,19 @@ namespace Games.Scenes.MainGame.Battle.UIs
                     continue;
                 }
 
-                unitButton.UnitCount = count;
+                unitButton.SetUnitCount(count);
 
                 break;
             }
+        }
+
+        /// <summary>
+        /// 戦闘中のモンスターが更新された後、ボタンのタッチを有効に戻します。
+        /// </summary>
+        /// <param name="monsters">戦闘中のモンスター。</param>
+        public void OnActiveButtonTypes(List<BattleMonsterBase> monsters)
+        {
+            this.EnableTouch(true);
         }
 
         /// <summary>

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using Common.StateManagment;
+using Features.Battle;
 using Cinemachine;
 using DUCK;
 using Games.Scenes.MainGame.Battle.UIs;
@@ -65,6 +67,26 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         public Action OnSetupAction { get; set; } = null;
 
+        /// <summary>
+        /// ステージの説明
+        /// </summary>
+        public StageDescriptionTable StageDescriptionTable { get; private set; } = null;
+
+        /// <summary>
+        /// モンスターの説明
+        /// </summary>
+        public MonsterDescriptionTable MonsterDescriptionTable { get; private set; } = null;
+
+        /// <summary>
+        /// ステージ上のモンスターの種別ごとのグループ
+        /// </summary>
+        public MonsterGroupTable MonsterGroupTable { get; private set; } = null;
+
+        /// <summary>
+        /// 現在のステージ
+        /// </summary>
+        public int StageIndex => this.StageDescriptionTable.StageIndex;
+
         [SerializeField]
         private BattleMonsterList m_PlayerMonsterList;
         [SerializeField]
@@ -93,6 +115,7 @@ namespace Games.Scenes.MainGame.Battle
         private int m_DeadMonsterCount = 0;
 
         private Action<bool> OnResultAction = null;
+        private Dictionary<string, Action<int, float>> m_Events = new Dictionary<string, Action<int, float>>();
 
         /// <summary>
         /// 毎フレーム更新
@@ -115,7 +138,7 @@ namespace Games.Scenes.MainGame.Battle
             this.m_BattleUI = battleUI;
             this.m_MonsterSpawner.Clear();
             this.m_CollectMonsterCounter = monsterCounter;
-            this.m_StartMonsterCount = this.m_CollectMonsterCounter.GetAllCount();
+            this.m_StartMonsterCount = this.m_CollectMonsterCounter.GetTotalCount();
 
             int entryCount = Mathf.Min(
                 this.m_StartMonsterCount, BattleConstant.BATTLE_MAX_JOIN);
@@ -157,6 +180,59 @@ namespace Games.Scenes.MainGame.Battle
             this.m_StateManager.AddState((int)State.Win, this.WinState);
             this.m_StateManager.AddState((int)State.LoseBegin, this.LoseBeginState);
             this.m_StateManager.AddState((int)State.Lose, this.LoseState);
+        }
+
+        /// <summary>
+        /// セットアップ(説明の読み込み)
+        /// </summary>
+        public void Setup()
+        {
+            this.StageDescriptionTable = JsonUtility.FromJson<StageDescriptionTable>(Resources.Load<TextAsset>("StageDescriptionTable").text);
+            this.MonsterDescriptionTable = JsonUtility.FromJson<MonsterDescriptionTable>(Resources.Load<TextAsset>("MonsterDescriptionTable").text);
+            this.OnSetupAction?.Invoke();
+        }
+
+        /// <summary>
+        /// ステージのモンスターを動かし、種別ごとにまとめる
+        /// </summary>
+        public void CreateStage(Transform stageRoot)
+        {
+            this.StageDescriptionTable.StageIndex = PlayerProgressData.Instance.StageLevel % this.StageDescriptionTable.Descriptions.Length;
+            var stageObjectManager = stageRoot.GetComponentInChildren<StageObjectManager>();
+            stageObjectManager.Init(this.OnFalledStageMonster);
+            stageObjectManager.StartBehaviour();
+            this.MonsterGroupTable = new MonsterGroupTable(stageRoot.GetComponentsInChildren<StageMonster>());
+        }
+
+        /// <summary>
+        /// ステージの更新(穴に落ちたモンスターをグループから外す)
+        /// </summary>
+        public IEnumerator RunUpdate()
+        {
+            this.MonsterGroupTable.TryGetTypeIds(0, out var typeIds);
+            foreach (var typeId in typeIds)
+            {
+                this.MonsterGroupTable.CreateMonsterGroupArray(typeId, out var monsterGroup);
+                monsterGroup.RemoveAll(monster => monster.IsDead);
+                yield return null;
+            }
+        }
+
+        /// <summary>
+        /// イベントを全て削除
+        /// </summary>
+        public void ClearEvent()
+        {
+            this.m_Events.Clear();
+        }
+
+        /// <summary>
+        /// イベントを追加
+        /// </summary>
+        public void AddEvent(string eventName, Action<int, float> action)
+        {
+            this.m_Events.TryGetValue(eventName, out var events);
+            this.m_Events[eventName] = events + action;
         }
 
         /// <summary>
@@ -254,10 +330,12 @@ namespace Games.Scenes.MainGame.Battle
             this.m_MonsterSpawner.SmashingMonstersAll(() =>
             {
                 var enemy = Instantiate(m_BattleMonsterEnemy, this.m_MonsterRoot);
+                var stageData = StageDataTable.Instance.GetData(PlayerProgressData.Instance.StageLevel);
+                enemy.SetMonsterParam(new MonsterParam { hp = stageData.BossHP, atk = stageData.BossATK, coolTime = stageData.BossCT });
                 enemy.Init();
                 enemy.SetContactPoint(this.m_ContactPoint);
 
-                enemy.OnAttackAction += OnAttackPlayer;
+                enemy.OnAttackAction += OnAttackEnemy;
                 enemy.OnDeadAction += OnDeadEnemy;
                 enemy.OnWinAction += OnWinEnemy;
 
@@ -340,6 +418,7 @@ namespace Games.Scenes.MainGame.Battle
                     });
                     this.m_BattleUI.WinResultLoseGroupUI.gameObject.SetActive(true);
                     this.m_StateManager.SetState((int)State.Win);
+                    this.OnResultAction?.Invoke(true);
                 });
             });
             seq.Play();
@@ -453,9 +532,10 @@ namespace Games.Scenes.MainGame.Battle
                 return;
 
             monster.Init();
-            monster.SetContactPoint(this.m_ContactPoint);
+            monster.SetMovePoint(this.m_ContactPoint);
+            monster.OnStartBattleAction = OnStartBattlePlayer;
             monster.OnAttackAction += OnAttackPlayer;
-            monster.OnDeadAction = () =>
+            monster.OnDeadAction = _ =>
             {
                 this.OnDeadPlayer(typeId);
             };
@@ -469,7 +549,7 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         private void OnStartBattlePlayer()
         {
-
+            this.GetEnemy().StartBattle();
         }
 
         /// <summary>
@@ -477,7 +557,37 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         private void OnAttackPlayer(float atk)
         {
-            this.m_BattleUI.OnAttackPlayer(atk);
+            var enemy = this.GetEnemy();
+            enemy.ReceivedDamage(atk);
+            this.m_BattleUI.OnAttackPlayer(enemy.HP / enemy.MaxHP);
+        }
+
+        /// <summary>
+        /// 敵の攻撃(生きている先頭の味方モンスターが受ける)
+        /// </summary>
+        private void OnAttackEnemy(float atk)
+        {
+            var monster = this.m_MonsterSpawner.GetMonsters().Find(m => m is BattleMonsterPlayer && m != null && m.HP > 0f);
+            (monster as BattleMonsterPlayer)?.ReceivedDamage(atk);
+        }
+
+        /// <summary>
+        /// 戦闘中の敵
+        /// </summary>
+        private BattleMonsterEnemy GetEnemy()
+        {
+            return this.m_MonsterSpawner.GetMonsters().Find(m => m is BattleMonsterEnemy) as BattleMonsterEnemy;
+        }
+
+        /// <summary>
+        /// ステージのモンスターが穴に落ちた
+        /// </summary>
+        private void OnFalledStageMonster(int typeId, float exp)
+        {
+            if (this.m_Events.TryGetValue("OnFalledStageMonster", out var action))
+            {
+                action?.Invoke(typeId, exp);
+            }
         }
 
         /// <summary>

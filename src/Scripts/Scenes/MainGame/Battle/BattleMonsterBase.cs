@@ -58,5 +58,18 @@ namespace Games.Scenes.MainGame.Battle
         {
             this.m_MonsterParam = monsterParam;
         }
+
+        /// <summary>
+        /// ダメージを受ける(HPが無くなったら死亡)
+        /// </summary>
+        public void ReceivedDamage(float atk, System.Action onDead)
+        {
+            this.HP -= atk;
+
+            if (this.HP <= 0f)
+            {
+                onDead?.Invoke();
+            }
+        }
     }
 }

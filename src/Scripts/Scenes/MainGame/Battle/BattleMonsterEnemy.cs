@@ -160,6 +160,7 @@ namespace Games.Scenes.MainGame.Battle
             this.m_Animator.SetTrigger(BattleMonsterBase.ANIM_DIE);
 
             this.OnDeadAction?.Invoke();
+            this.m_StateManager.SetState((int)State.None);
 
             return 0;
         }

@@ -50,7 +50,7 @@ namespace Games.Scenes.MainGame.UIs
         private void InitStateManager()
         {
             m_StateManager = new StateManager<int>((int)State.None);
-            m_StateManager.SetUpdateFunc((int)State.FadeIn,   () => FadeInState());
+            m_StateManager.AddState((int)State.FadeIn,   () => FadeInState());
         }
 
         private int FadeInState()

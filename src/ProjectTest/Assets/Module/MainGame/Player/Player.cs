@@ -34,6 +34,23 @@ public class Player : MonoBehaviour
 	[SerializeField]
 	ParticleSystem m_LevelUpEffect;
 
+	[SerializeField]
+	FallenArea m_FallenArea;
+
+	[SerializeField]
+	Camera m_MainCamera;
+
+	[SerializeField]
+	Transform m_SubCameraTrans;
+
+	[SerializeField]
+	GameObject m_GiftWeapon;
+
+	[SerializeField]
+	float m_RandomForce = 5.0f;
+
+	GameObject m_Weapon;
+
 	int m_Level;
 
 	public int Level => m_Level;
@@ -48,6 +65,84 @@ public class Player : MonoBehaviour
 	public Transform PointPivot => m_PointPivot;
 
 	public System.Action<int> OnChangedLevelAction { get; set; }
+
+	/// <summary>プレイヤーの本体(移動するRigidbody)</summary>
+	public GameObject Master => m_PlayerMover.gameObject;
+	public FallenArea FallenArea => m_FallenArea;
+	public Transform MainCameraTrans => m_MainCamera.transform;
+	public Transform SubCameraTrans => m_SubCameraTrans;
+	public GameObject GiftWeapon => m_GiftWeapon;
+	/// <summary>続けて穴に落とした数</summary>
+	public int AttackCombo { get; private set; }
+	public bool IsQuarterCircuiting { get; private set; }
+	public bool IsFreefall => MasterRigidbody.velocity.y < 0.0f;
+	public bool IsMoving => Vector3.Scale(MasterRigidbody.velocity, new Vector3(1.0f, 0.0f, 1.0f)).magnitude > 0.0f;
+
+	Rigidbody MasterRigidbody => Master.GetComponent<Rigidbody>();
+
+	void FixedUpdate()
+	{
+		if(IsInitialized)
+		{
+			UpdateHole();
+		}
+	}
+
+	public void SetTransform(Vector3 position)
+	{
+		Master.transform.position = position;
+	}
+
+	public void ChangeActiveMainCamera(bool isActive)
+	{
+		m_MainCamera.enabled = isActive;
+	}
+
+	public void OnStartedBattle()
+	{
+		AttackCombo = 0;
+		StartMove();
+	}
+
+	//名前のメッセージをプレイヤーに送る
+	public void InvokeEvent(string eventName)
+	{
+		SendMessage(eventName);
+	}
+
+	public void AddForceRandomDirection()
+	{
+		var direction = Random.onUnitSphere;
+		direction.y = 0.0f;
+		MasterRigidbody.AddForce(direction.normalized * m_RandomForce, ForceMode.Impulse);
+	}
+
+	//穴に落としたのでコンボを続ける
+	public void Invalidate()
+	{
+		AttackCombo++;
+	}
+
+	public void InvalidateAttack()
+	{
+		AttackCombo = 0;
+	}
+
+	public void ChangeWeapon(int typeId, GameObject weapon)
+	{
+		RemoveWeapon();
+		m_Weapon = Instantiate(weapon, transform);
+		m_Weapon.name = "Weapon_" + typeId;
+	}
+
+	public void RemoveWeapon()
+	{
+		if(m_Weapon != null)
+		{
+			Destroy(m_Weapon);
+		}
+		m_Weapon = null;
+	}
 
 	public void Init()
 	{
@@ -107,7 +202,7 @@ public class Player : MonoBehaviour
 
 	public void SetEXP(float value)
 	{
-		EXP = Mathf.Clamp(value, 0.0f, m_CurrLevelData.ToNextLevelExp);
+		EXP = Mathf.Clamp(value, 0.0f, m_CurrLevelData.NeedEXP);
 		UpdateLevel();
 		UpdateGauge();
 	}
@@ -119,7 +214,7 @@ public class Player : MonoBehaviour
 
 	public void UpdateLevel()
 	{
-		if(EXP >= m_CurrLevelData.ToNextLevelExp)
+		if(EXP >= m_CurrLevelData.NeedEXP)
 		{
 			m_Level += 1;
 		
@@ -133,15 +228,15 @@ public class Player : MonoBehaviour
             {
 	            m_CurrLevelData = new PlayerDataTable.Data()
 	            {
-		            Id = 0,
-		            ToNextLevelExp = float.MaxValue,
+		            Level = 0,
+		            NeedEXP = float.MaxValue,
 		            Scale = m_CurrLevelData.Scale,
 		            MoveSpeed = m_CurrLevelData.MoveSpeed,
 		            HoleSize = m_CurrLevelData.HoleSize,
 	            };
             }
 			
-			SimpleAudioPlayer.Instance.PlaySE("se_level_up_0");
+			Systems.SoundManagement.SoundManager.Play("se_level_up_0", transform.position);
 			
 			Libraries.Effects.EffectUtility.Play(this, m_LevelUpEffect.gameObject, transform.position);
 			
@@ -151,7 +246,7 @@ public class Player : MonoBehaviour
 			{
 				m_NextLevelData = nextLevelData;
 				
-				SetEXP(EXP - m_CurrLevelData.ToNextLevelExp);
+				SetEXP(EXP - m_CurrLevelData.NeedEXP);
 
 				m_PlayerMover.SetMoveSpeed(m_PlayerParam.MoveSpeed + m_CurrLevelData.MoveSpeed);
 				m_PlayerScaler.SetSource(m_PlayerScaler.TransformCache.localScale.x);
@@ -167,7 +262,7 @@ public class Player : MonoBehaviour
 			}
 			else
 			{
-				SetEXP(m_CurrLevelData.ToNextLevelExp);
+				SetEXP(m_CurrLevelData.NeedEXP);
 			}
 			
 			OnChangedLevelAction?.Invoke(Level);
@@ -178,7 +273,7 @@ public class Player : MonoBehaviour
 	{
 		if(IsInitialized)
 		{
-			m_GaugeFillSprite.SetFillAmount(EXP / m_CurrLevelData.ToNextLevelExp);
+			m_GaugeFillSprite.SetFillAmount(EXP / m_CurrLevelData.NeedEXP);
 		}
 	}
 

@@ -39,11 +39,12 @@ public class StageObjectManager : SingletonMonoBehaviour<StageObjectManager>
 		{
 			var stageMonster = m_StageMonsterList[i];
 			
-			if(stageMonster.CanSpawn())
+			if(stageMonster.CanBehaviour)
 			{
+				stageMonster.OnFalledAction = EntityMonsterCounter.OnFalledMonster;
 				stageMonster.StartBehaviour();
 				
-				var typeId = stageMonster.GetTypeId();
+				var typeId = stageMonster.TypeId;
 				
 				AddEntityMonsterCount(typeId);
 			}

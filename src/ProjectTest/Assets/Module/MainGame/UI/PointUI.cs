@@ -63,7 +63,7 @@ public class PointUI : MonoBehaviour
 	{
 		m_TargetFollower = new TargetFollowerUI(m_Canvas);
 
-		m_TargetFollower.SetTarget(target);
+		m_TargetFollower.SetFollowTarget(target);
 	}
 
 	public void Play(float exp)

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+Host.Step();
+System.Console.WriteLine("example: scene to come");
