@@ -108,6 +108,7 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys;
+        public AnimationCurve() : this(new Keyframe[0]) { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
         public int length => keys.Length;
         public Keyframe this[int index] => keys[index];
@@ -171,7 +172,7 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; time = 0f; }
         public void Stop() => isPlaying = false;
-        void Awake() { if (playOnAwake) Play(); }
+        void OnEnable() { if (playOnAwake) Play(); }
         /// <summary>Advances the particle time each frame of the host's loop.</summary>
         internal void Advance(float dt)
         {
@@ -200,7 +201,7 @@ namespace UnityEngine
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool isPlaying => m_PlayTime >= 0f && clip != null && (loop || m_PlayTime < clip.length / Math.Abs(pitch));
         public void Play() => m_PlayTime = 0f;
-        public void PlayOneShot(AudioClip oneShot) { clip = oneShot; Play(); }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { clip = oneShot; Play(); }
         public void Stop() => m_PlayTime = -1f;
         void Update() { if (m_PlayTime >= 0f) m_PlayTime += Time.deltaTime; }
     }

@@ -263,7 +263,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(ALL))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly && !IsEngineType(t)) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly && !IsEngineType(t)) continue;
                     if (!IsEngineType(t) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (TryCopyValue(f.GetValue(from), map, out var value)) f.SetValue(to, value);
                 }
@@ -295,7 +295,7 @@ namespace UnityEngine
             }
             var type = value.GetType();
             if (type.IsValueType) return true;
-            if (!type.IsSerializable && !IsEngineType(type)) return false;
+            if ((type.Attributes & TypeAttributes.Serializable) == 0 && !IsEngineType(type)) return false;
             var obj = Activator.CreateInstance(type, true);
             CopyFields(value, obj, map);
             result = obj; return true;

@@ -1,5 +1,5 @@
 using UnityEngine;
 
 public static class AudioSourceExtensions {
-    public static void SetVolume(this AudioSource self, float volume) { }
+    public static void SetVolume(this AudioSource self, float volume) { self.volume = Mathf.Clamp01(volume); }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
 public static class ColliderExtension {
-    public static void SetEnabled(this Collider self, bool value) { }
-    public static bool IsEnabled(this Collider self) { return false; }
+    public static void SetEnabled(this Collider self, bool value) { self.enabled = value; }
+    public static bool IsEnabled(this Collider self) { return self.enabled; }
 }

@@ -43,6 +43,7 @@ public class MainGame : MonoBehaviour {
 	bool m_IsCompletedCollect;
 
 	void Start() {
+		m_MainGameUI.Init();
 		m_StateManager = new Common.StateManagment.StateManager<int>(6);
 		m_StateManager.AddChangeStateTrigger((int)State.Title, (int)State.CollectPlay);
 		m_StateManager.AddChangeStateTrigger((int)State.Title, (int)State.CollectFinish);

@@ -81,11 +81,18 @@ namespace Games.Effects
         /// <summary>
         /// 廃棄
         /// </summary>
-        void Dead() { }
+        void Dead()
+        {
+            // 非表示にしてプールで再利用できるようにする
+            gameObject.SetActive(false);
+        }
 
         /// <summary>
         /// エフェクト終了時に呼ばれるコールバック
         /// </summary>
-        private void OnParticleSystemStopped() { }        
+        private void OnParticleSystemStopped()
+        {
+            Dead();
+        }        
     }
 }

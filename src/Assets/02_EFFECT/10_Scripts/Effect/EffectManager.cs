@@ -88,8 +88,13 @@ namespace Games.Effects
         /// </summary>
         private Effect SearchUnusedEffect(List<Effect> pool)
         {
-            // 全て使われていたらnull
-            return null;
+            // 使われていない(非表示の)エフェクトを表示し直して返す、全て使われていたらnull
+            var unusedEffect = pool.Find(effect => effect != null && !effect.gameObject.activeSelf);
+            if (unusedEffect != null)
+            {
+                unusedEffect.gameObject.SetActive(true);
+            }
+            return unusedEffect;
         }
 
         /// <summary>

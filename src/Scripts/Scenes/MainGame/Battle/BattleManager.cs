@@ -274,6 +274,12 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         private int FadeOutState()
         {
+            // 演出のシーケンスは最初の更新でだけ作る
+            if (!this.m_StateManager.IsFirstUpdate)
+            {
+                return 0;
+            }
+
             float time = 0.5f;
             FadeSystem.FadeOutOfImage(time);
             Sequence seq = new Sequence();
@@ -394,6 +400,12 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         private int WinBeginState()
         {
+            // 演出のシーケンスは最初の更新でだけ作る
+            if (!this.m_StateManager.IsFirstUpdate)
+            {
+                return 0;
+            }
+
             float time = 0.5f;
             FadeSystem.FadeOutOfImage(time);
 
@@ -448,6 +460,12 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         private int LoseBeginState()
         {
+            // 演出のシーケンスは最初の更新でだけ作る
+            if (!this.m_StateManager.IsFirstUpdate)
+            {
+                return 0;
+            }
+
             float time = 0.5f;
             FadeSystem.FadeOutOfImage(time);
             Sequence seq = new Sequence();

@@ -200,6 +200,7 @@ namespace Games.Scenes.MainGame.Battle
             this.m_Animator.SetTrigger(BattleMonsterBase.ANIM_ATTACK);
             
             this.OnWinAction?.Invoke();
+            this.m_StateManager.SetState((int)State.None);
 
             return 0;
         }

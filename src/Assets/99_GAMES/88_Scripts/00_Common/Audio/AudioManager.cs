@@ -1,5 +1,6 @@
 using Common;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Serialization;
@@ -32,7 +33,22 @@ namespace Games.Audios
 
         private List<PlayData> m_PlayDataList;
 
-        void Update() { }
+        protected override void Awake()
+        {
+            base.Awake();
+            m_PlayDataList = new List<PlayData>();
+        }
+
+        void Update()
+        {
+            foreach (var playData in m_PlayDataList)
+            {
+                if (playData.IsPlaying && playData.EndTime <= Time.time)
+                {
+                    playData.IsPlaying = false;
+                }
+            }
+        }
 
         /// <summary>
         /// SEを再生します。
@@ -40,14 +56,49 @@ namespace Games.Audios
         /// <param name="seType">再生する SE の種別。</param>
         /// <param name="position">SE を流す位置。</param>
         /// <param name="pitch">再生する SE のピッチ。</param>
-        public void PlaySE(SEParam.SEType seType, Vector3? position = null, float? pitch = null) { }
+        public void PlaySE(SEParam.SEType seType, Vector3? position = null, float? pitch = null)
+        {
+            var seData = m_SEParam.GetData(seType);
+            if (GetPlayingCount(seType) >= seData.MaxPlayingCount)
+            {
+                return;
+            }
+
+            var audioSource = pitch.HasValue ? SearchEmptyPitchAudioSource() : m_AudioSource;
+            if (audioSource == null)
+            {
+                return;
+            }
+
+            if (position.HasValue)
+            {
+                audioSource.transform.position = position.Value;
+            }
+
+            if (pitch.HasValue)
+            {
+                audioSource.pitch = pitch.Value;
+                audioSource.clip = seData.Clip;
+                audioSource.SetVolume(seData.Volume);
+                audioSource.Play();
+            }
+            else
+            {
+                audioSource.PlayOneShot(seData.Clip, seData.Volume);
+            }
+
+            var playData = SearchEmptyData();
+            playData.IsPlaying = true;
+            playData.SEType = seType;
+            playData.EndTime = Time.time + seData.Clip.length / (pitch ?? 1f);
+        }
 
         /// <summary>
         /// 再生していないピッチ付き AudioSource 情報を返します。
         /// </summary>
         private AudioSource SearchEmptyPitchAudioSource()
         {
-            return null;
+            return m_PitchAudioSource.FirstOrDefault(audioSource => !audioSource.isPlaying);
         }
 
         /// <summary>
@@ -55,7 +106,7 @@ namespace Games.Audios
         /// </summary>
         private int GetPlayingCount(SEParam.SEType seType)
         {
-            return 0;
+            return m_PlayDataList.Count(playData => playData.IsPlaying && playData.SEType == seType);
         }
 
         /// <summary>
@@ -63,19 +114,28 @@ namespace Games.Audios
         /// </summary>
         private PlayData SearchEmptyData()
         {
-            return null;
+            var playData = m_PlayDataList.Find(data => !data.IsPlaying);
+            if (playData == null)
+            {
+                playData = new PlayData();
+                m_PlayDataList.Add(playData);
+            }
+            return playData;
         }
 
         /// <summary>
         /// SE の消音の設定を行います。
         /// </summary>
         /// <param name="isMute">消音にするかどうか。</param>
-        public void SetMuteSE(bool isMute) { }
+        public void SetMuteSE(bool isMute)
+        {
+            m_AudioMixer.SetFloat(VOLUME_SE, ConvertVolume2dB(isMute ? 0.0f : 1.0f));
+        }
 
         // 0.01~1に変換して渡す
         private float ConvertVolume2dB(float volume)
         {
-            return 0.0f;
+            return 20.0f * Mathf.Log10(Mathf.Clamp(volume, 0.01f, 1.0f));
         }
     }
 }

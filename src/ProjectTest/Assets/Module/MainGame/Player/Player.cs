@@ -262,7 +262,7 @@ public class Player : MonoBehaviour
 			}
 			else
 			{
-				SetEXP(m_CurrLevelData.NeedEXP);
+				EXP = m_CurrLevelData.NeedEXP;
 			}
 			
 			OnChangedLevelAction?.Invoke(Level);

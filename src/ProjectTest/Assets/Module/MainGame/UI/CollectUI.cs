@@ -30,6 +30,7 @@ public class CollectUI : MonoBehaviour, IDisposable
     public void Init()
     {
 	    Disp(false);
+	    m_PointUI.Init();
     }
     
     public void Disp(bool isDisp)
