@@ -127,7 +127,7 @@ public static class GameScene
         var stage = Host.Prefab(name);
         stage.AddComponent<StageObjectManager>();
         var area = Node("MovementArea", stage.transform);
-        for (var i = 0; i < 4; i++) Node("Wall" + i, area.transform);
+        for (var i = 0; i < 4; i++) Node("Wall" + i, area.transform).layer = WallLayer;
         area.AddComponent<MovementArea>().With("m_AreaSize", new Vector3(10f, 10f, 0f)).With("m_WallHeight", 2f)
             .With("m_WallThickness", 1f).With("m_WallRoot", area).With("m_WallColliders", new BoxCollider[4]);
         var positions = new[] { (0, -2f, -2f), (0, 2f, -2f), (0, 0f, 2f), (1, -2f, 2f), (1, 2f, 2f), (2, 1.5f, 0f) };

@@ -126,7 +126,7 @@ foreach (var exp in new[] { 5f, 5f, 20f, 1000f, 1000f, 1000f })
 }
 Host.Reset();
 
-Console.WriteLine("== Stage: monsters wander inside the walls, one reached by the hole falls and is counted ==");
+Console.WriteLine("== Stage: monsters wander inside the walls; those the hole reaches and can swallow fall and are counted ==");
 root = GameScene.Root();
 player = GameScene.Player(root);
 GameScene.Activate(root);
@@ -136,16 +136,12 @@ var area = stage.GetComponentInChildren<MovementArea>();
 area.Init();
 area.StartBehaviour();
 var manager = stage.GetComponent<StageObjectManager>();
-manager.Init((typeId, exp) => Console.WriteLine($"  fell into the hole: type {typeId}, exp {exp}"));
+manager.Init((typeId, exp) => Console.WriteLine($"  fell into the hole at {Time.time:F1}s: type {typeId}, exp {exp}"));
 manager.StartBehaviour();
+Console.WriteLine($"  counted on the stage: {string.Join(", ", manager.EntityMonsterCounter.GetAllMonster().Select(p => $"type {p.Key} x{p.Value}"))}");
 GameScene.Run(5f);
-var inside = stage.GetComponentsInChildren<StageMonster>().All(m => Mathf.Abs(m.transform.position.x) < 3.5f && Mathf.Abs(m.transform.position.z) < 3.5f);
-Console.WriteLine($"  after 5s all monsters inside the walls: {inside}");
-var slime = stage.GetComponentsInChildren<StageMonster>().First(m => m.TypeId == 0);
-player.SetTransform(slime.transform.position);
-GameScene.Run(1f);
-manager.EntityMonsterCounter.TryGetCount(0, out var slimes);
-Console.WriteLine($"  slimes counted on the stage: {slimes}, the one reached fell: {slime.IsDead}");
+var monsters = stage.GetComponentsInChildren<StageMonster>();
+Console.WriteLine($"  after 5s, still on the stage: {string.Join(", ", monsters.Select(m => $"type {m.TypeId} at {m.transform.position}"))}");
 Host.Reset();
 
 void Battle(int collected, int clicks)

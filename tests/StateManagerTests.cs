@@ -5,18 +5,16 @@ using Xunit;
 public class StateManagerTests
 {
     [Fact]
-    public void StatesChangeByReturnedKeySetStateForceAndTriggers()
+    public void ReturnedKeySetStateForceNextStateAndTriggers()
     {
         var runs = new List<string>();
         var manager = new StateManager<int>(1);
         manager.AddState(1, () => { runs.Add($"1:{manager.UpdateState}:{manager.IsFirstUpdate}"); return manager.UpdateState == 1 ? 2 : 0; });
         manager.AddState(2, () => { runs.Add($"2:{manager.UpdateState}"); return 0; });
-        manager.AddState(3, () => { runs.Add("3"); return 0; });
 
         manager.Update();
-        manager.Update();           // returns 2: changes, runs at the next Update
-        Assert.Equal(2, manager.CurrState);
-        Assert.Equal(1, manager.PrevState);
+        manager.Update();           // returns 2: the change runs at the next Update
+        Assert.Equal((2, 1), (manager.CurrState, manager.PrevState));
         manager.Update();
         manager.SetState(2);        // already current: nothing starts again
         manager.Update();
@@ -27,19 +25,29 @@ public class StateManagerTests
         runs.Clear();
         manager.AddChangeStateTrigger(2, 3);
         manager.AddState(2, () => { runs.Add("2"); manager.SetState(3); return 0; });
-        manager.Update();           // 2 -> 3 is a trigger: 3 runs in the same Update
+        manager.AddState(3, () => { runs.Add("3"); return 1; });
+        manager.Update();           // 2 -> 3 is a trigger: 3 runs in the same Update; 3 -> 1 is not
         Assert.Equal(new[] { "2", "3" }, runs);
+        Assert.Equal(1, manager.CurrState);
+    }
 
-        runs.Clear();
-        manager.AddState(3, () => { runs.Add("3"); manager.SetState(1); return 0; });
-        manager.Update();           // 3 -> 1 is no trigger: 1 waits for the next Update
-        Assert.Equal(new[] { "3" }, runs);
+    [Fact]
+    public void ImmediateExecutionRunsEveryEnteredStateAndRemovedStatesStop()
+    {
+        var runs = new List<int>();
+        var manager = new StateManager<int>();
+        manager.AddState(1, () => { runs.Add(1); return 2; });
+        manager.AddState(2, () => { runs.Add(2); return 0; });
         manager.SetImmediateExecution(true);
-        manager.RemoveState(2);
-        manager.Update();           // 1 returns 2 at once? no: UpdateState 0 returns 0
-        Assert.False(manager.ExistState(2));
-        manager.ClearStates();
+        manager.SetState(1);
         manager.Update();
+        Assert.Equal(new[] { 1, 2 }, runs);
+
+        manager.RemoveState(2);
+        Assert.False(manager.ExistState(2));
+        manager.Update();           // no function for the current state: nothing runs
+        manager.ClearStates();
         Assert.False(manager.ExistState(1));
+        Assert.Equal(new[] { 1, 2 }, runs);
     }
 }

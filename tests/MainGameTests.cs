@@ -1,0 +1,35 @@
+using System.Linq;
+using System.Reflection;
+using Common.StateManagment;
+using UnityEngine;
+using UnityEngine.Analytics;
+using Xunit;
+
+public class MainGameTests : SceneTest
+{
+    static int State(MainGame mainGame) => Field<StateManager<int>>(mainGame, "m_StateManager").CurrState;
+
+    [Fact]
+    public void RunsFromStartThroughTheStageSetupToCollectPlay()
+    {
+        Analytics.SentEvents.Clear();
+        var root = GameScene.Root();
+        var mainGame = GameScene.MainGame(root);
+        GameScene.Activate(root);
+        var states = new System.Collections.Generic.List<int> { State(mainGame) };
+        for (var frame = 0; frame < 60 * 4; frame++)
+        {
+            Host.Step();
+            if (states.LastOrDefault() != State(mainGame)) states.Add(State(mainGame));
+        }
+
+        // AppInit(1) .. Title(5), then CollectPlay(6), where the first commit's own step waits
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, states);
+        Assert.Equal("start_stage", Analytics.SentEvents.Single().name);
+        var stage = Object.FindObjectOfType<StageObjectManager>();
+        Assert.Equal(6, stage.EntityMonsterCounter.GetTotalCount());
+        var player = Field<Player>(mainGame, "m_Player");
+        Assert.Equal(new Vector3(1.5f, 0.1f, 0f), player.transform.position);   // where the stage's role-2 monster (the dragon) stood
+        Assert.Equal(PlayerProgressData.Instance.StageLevel.ToString(), GameObject.FindObjectsOfType<TMPro.TMP_Text>().Single(t => t.name == "StageLevel").text);
+    }
+}
