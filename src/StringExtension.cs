@@ -75,7 +75,7 @@ public static class StringExtension
 			var capitalArray = lowercaseArray[ i ].ToString().ToUpper();
 
 			retval += ( i == 0 )	// first character
-			? char.ToUpper( self[ i ] ) + capitalArray
+			? char.ToUpper( self[ i ] ) + lowercaseArray[ i ].ToString()
 			: substring.Substring( i, 1 ) == "_"
 				? substring.Substring( ++i, 1 ).ToUpper()	// Split by foreach
 				: lowercaseArray[ i ].ToString();
