@@ -3,10 +3,5 @@ using UnityEngine;
 
 namespace Cinemachine
 {
-    public class CinemachineVirtualCamera : MonoBehaviour
-    {
-        public int Priority = 10;
-        public Transform Follow;
-        public Transform LookAt;
-    }
+    public class CinemachineVirtualCamera : MonoBehaviour { }
 }

@@ -15,7 +15,6 @@ namespace UniRx
     {
         readonly CancellationDisposable m_Source;
         internal CancellationToken(CancellationDisposable source) { m_Source = source; }
-        public static CancellationToken None => new CancellationToken(null);
         public bool IsCancellationRequested => m_Source != null && m_Source.IsDisposed;
     }
 
@@ -29,7 +28,6 @@ namespace UniRx
     public static class Observable
     {
         public static IObservable<Unit> FromCoroutine(Func<CancellationToken, IEnumerator> coroutine) => new CoroutineObservable(coroutine);
-        public static IObservable<Unit> FromCoroutine(Func<IEnumerator> coroutine) => new CoroutineObservable(_ => coroutine());
 
         /// <summary>Starts the coroutine on subscribe; OnNext and OnCompleted when it ends uncancelled.</summary>
         sealed class CoroutineObservable : IObservable<Unit>

@@ -20,13 +20,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-    }
+
+    public class Canvas : Behaviour { }
 
     public class CanvasGroup : Behaviour
     {
@@ -59,23 +55,19 @@ namespace UnityEngine
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         readonly Dictionary<string, string> m_Tags = new Dictionary<string, string>();
         readonly HashSet<string> m_Keywords = new HashSet<string>();
-        public Color color { get; set; } = Color.white;
         public void SetFloat(string name, float value) => m_Floats[name] = value;
         public void SetFloat(int id, float value) => m_Floats["#" + id] = value;
         public float GetFloat(string name) => m_Floats.TryGetValue(name, out var v) ? v : 0f;
-        public float GetFloat(int id) => GetFloat("#" + id);
         public void SetInt(string name, int value) => SetFloat(name, value);
         public void SetInt(int id, int value) => SetFloat(id, value);
         public int GetInt(string name) => (int)GetFloat(name);
         public void SetOverrideTag(string tag, string value) => m_Tags[tag] = value;
-        public string GetTag(string tag, bool searchFallbacks) => m_Tags.TryGetValue(tag, out var v) ? v : "";
         public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
         public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
         public bool IsKeywordEnabled(string keyword) => m_Keywords.Contains(keyword);
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Sprite : Object { }
     public class Mesh : Object { }
 
@@ -84,11 +76,9 @@ namespace UnityEngine
         Material m_Material;
         public bool enabled { get; set; } = true;
         public Material material { get => m_Material ??= new Material(); set => m_Material = value; }
-        public Material sharedMaterial { get => material; set => material = value; }
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public static class Gizmos
     {
@@ -113,7 +103,6 @@ namespace UnityEngine
         public int length => keys.Length;
         public Keyframe this[int index] => keys[index];
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-        public static AnimationCurve Constant(float t0, float t1, float v) => Linear(t0, v, t1, v);
         public float Evaluate(float time)
         {
             if (keys == null || keys.Length == 0) return 0f;
@@ -129,30 +118,23 @@ namespace UnityEngine
     {
         public float normalizedTime { get; set; }
         public float length { get; set; }
-        public bool loop { get; set; }
     }
 
     /// <summary>Keeps its parameters; the current state's time advances with Time.deltaTime.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> m_Parameters = new Dictionary<int, object>();
-        public float speed { get; set; } = 1f;
         public float stateLength { get; set; } = 1f;
         public float stateTime { get; set; }
         public static int StringToHash(string name) => name.GetHashCode();
         public void SetBool(int id, bool value) => m_Parameters[id] = value;
-        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public bool GetBool(int id) => m_Parameters.TryGetValue(id, out var v) && (bool)v;
         public void SetTrigger(int id) { m_Parameters[id] = true; stateTime = 0f; }
-        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public bool GetTrigger(int id) => GetBool(id);
-        public void ResetTrigger(int id) => m_Parameters.Remove(id);
-        public void SetFloat(int id, float value) => m_Parameters[id] = value;
         public void Play(string stateName, int layer = 0, float normalizedTime = 0f) => stateTime = normalizedTime * stateLength;
         public void CrossFade(int stateHash, float duration) => stateTime = 0f;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             new AnimatorStateInfo { normalizedTime = stateTime / stateLength, length = stateLength };
-        void Update() => stateTime += Time.deltaTime * speed;
+        void Update() => stateTime += Time.deltaTime;
     }
 
     public class ParticleSystem : Component
@@ -197,20 +179,15 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool isPlaying => m_PlayTime >= 0f && clip != null && (loop || m_PlayTime < clip.length / Math.Abs(pitch));
         public void Play() => m_PlayTime = 0f;
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { clip = oneShot; Play(); }
-        public void Stop() => m_PlayTime = -1f;
         void Update() { if (m_PlayTime >= 0f) m_PlayTime += Time.deltaTime; }
     }
 }
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object { }
-
     /// <summary>A mixer's exposed float parameters.</summary>
     public class AudioMixer : Object
     {
@@ -241,7 +218,6 @@ namespace UnityEngine.AI
         public Vector3 destination { get; private set; }
         public Vector3 velocity { get; private set; }
         public NavMeshPathStatus pathStatus { get; private set; } = NavMeshPathStatus.PathComplete;
-        public float remainingDistance => Vector3.Distance(transform.position, destination);
         public bool SetDestination(Vector3 target) { destination = target; return true; }
         void Update()
         {

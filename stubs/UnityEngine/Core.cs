@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
@@ -25,7 +24,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -63,8 +61,6 @@ namespace UnityEngine
     {
         public static Action<string> Logged { get; set; }
         public static void Log(object message) { Logged?.Invoke(message?.ToString()); }
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
     }
 
     public class YieldInstruction { }
@@ -143,7 +139,6 @@ namespace UnityEngine
     {
         static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, s_Options);
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), s_Options);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

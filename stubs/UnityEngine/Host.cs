@@ -88,8 +88,6 @@ namespace UnityEngine
             return s_Runner.StartCoroutine(routine);
         }
 
-        internal static void StopCoroutine(Coroutine routine) { if (s_Runner) s_Runner.StopCoroutine(routine); }
-
         static IEnumerable<Behaviour> Behaviours() =>
             Roots.ToList().SelectMany(Walk).Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.m_Components.ToList()).OfType<Behaviour>()

@@ -26,8 +26,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original) => Host.Clone(original, null);
 
         public static void Destroy(Object obj) { if (obj) Host.MarkDestroy(obj); }
-        public static void DestroyImmediate(Object obj) { if (obj) Host.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
@@ -162,11 +160,10 @@ namespace UnityEngine
             Host.StepCoroutine(this, co, true);
             return co;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.m_Done = true; m_Coroutines.Remove(routine); } }
         public void StopAllCoroutines() { foreach (var c in m_Coroutines) c.m_Done = true; m_Coroutines.Clear(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
@@ -177,8 +174,6 @@ namespace UnityEngine
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public int childCount => m_Children.Count;
         public Transform GetChild(int index) => m_Children[index];
-        public IEnumerator GetEnumerator() => m_Children.ToList().GetEnumerator();
-        public Transform root => m_Parent == null ? this : m_Parent.root;
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -201,8 +196,6 @@ namespace UnityEngine
         }
         public void DetachChildren() { foreach (var c in m_Children.ToList()) c.SetParent(null); }
         public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Add(this); } }
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-        public Transform Find(string n) => m_Children.FirstOrDefault(c => c.name == n || c.gameObject.name == n);
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
@@ -218,17 +211,13 @@ namespace UnityEngine
             get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
             set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var s = lossyScale; var v = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
         }
-        public void Translate(Vector3 delta) => position += delta;
     }
 
     public class RectTransform : Transform
@@ -243,7 +232,6 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name => "Scene";
         public GameObject[] GetRootGameObjects() => Host.Roots.Where(g => g && !g.m_IsAsset).ToArray();
     }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2f; }
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public Vector3 size => extents * 2f;
     }
 
     public class Collider : Behaviour
@@ -76,41 +75,29 @@ namespace UnityEngine
 
     public class MeshCollider : Collider
     {
-        public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
     }
 
     public class Collider2D : Behaviour { }
     public class PolygonCollider2D : Collider2D { }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
+    /// <summary>A body of mass 1: forces change its velocity, velocity its position, in the fixed step.</summary>
     public class Rigidbody : Component
     {
         Vector3 m_Force;
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force: m_Force += force / mass; break;
-                case ForceMode.Acceleration: m_Force += force; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
+            if (mode == ForceMode.Force) m_Force += force;
+            else velocity += force;
         }
 
         internal void Integrate(float dt)
         {
-            if (isKinematic) { m_Force = Vector3.zero; return; }
-            velocity = (velocity + m_Force * dt) * Mathf.Clamp01(1f - drag * dt);
+            velocity += m_Force * dt;
             m_Force = Vector3.zero;
             position += velocity * dt;
         }
