@@ -98,10 +98,10 @@ Console.WriteLine("== Result screen: StartUI, then ManagedUpdate each frame and 
 var resultUI = UnityEngine.Object.FindObjectOfType<Games.Scenes.MainGame.UIs.ResultUI>();
 resultUI.SetResult(true);
 resultUI.StartUI();
-var nextButton = resultUI.GetComponentsInChildren<Games.Buttons.ButtonController>(true).FirstOrDefault()
-    ?? UnityEngine.Object.FindObjectsOfType<Games.Buttons.ButtonController>().First(b => b.name == "NextButton");
+var startTime = Time.time;
+var nextButton = UnityEngine.Object.FindObjectsOfType<Games.Buttons.ButtonController>().First(b => b.name == "NextButton");
 for (var frame = 0; !resultUI.IsEnd && frame < 600; frame++) { resultUI.ManagedUpdate(); Host.Step(); }
-Console.WriteLine($"  button shown after {Time.time:F1}s of play: IsEnd {resultUI.IsEnd}");
+Console.WriteLine($"  button shown after {Time.time - startTime:F1}s: IsEnd {resultUI.IsEnd}");
 Click(nextButton);
 resultUI.ManagedUpdate();
 Console.WriteLine($"  clicked: {typeof(Games.Scenes.MainGame.UIs.ResultUI).GetField("m_IsClickedButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(resultUI)}");
@@ -118,7 +118,7 @@ Host.Run(1f);
 Input.SetAxis("Horizontal", 0f);
 Console.WriteLine($"  after 1s of Horizontal: position {player.transform.position}");
 player.OnChangedLevelAction = level => Console.WriteLine($"  level up: {level}");
-foreach (var exp in new[] { 5f, 5f, 20f, 1000f, 1000f, 1000f })
+foreach (var exp in new[] { 5f, 5f, 20f, 1000f, 1000f })
 {
     player.AddEXP(exp);
     Host.Run(0.6f);
