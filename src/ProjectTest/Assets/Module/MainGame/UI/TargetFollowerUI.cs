@@ -23,8 +23,6 @@ public class TargetFollowerUI : MonoBehaviour
 
 	Vector2			m_Offset;
 
-	public Vector2	Position { get; private set; }
-
 	public TargetFollowerUI()
 	{
 	}
@@ -68,13 +66,10 @@ public class TargetFollowerUI : MonoBehaviour
 	//ビューポート座標からUIの位置を決める
 	public void SetPosition(Vector3 viewportPoint)
 	{
-		var size = m_Canvas != null ? ((RectTransform)m_Canvas.transform).sizeDelta : Vector2.one;
-		Position = new Vector2((viewportPoint.x - 0.5f) * size.x, (viewportPoint.y - 0.5f) * size.y) + m_Offset;
+		if(m_RectTrans == null) return;
 
-		if(m_RectTrans != null)
-		{
-			m_RectTrans.anchoredPosition = Position;
-		}
+		var size = m_Canvas != null ? ((RectTransform)m_Canvas.transform).sizeDelta : Vector2.one;
+		m_RectTrans.anchoredPosition = new Vector2((viewportPoint.x - 0.5f) * size.x, (viewportPoint.y - 0.5f) * size.y) + m_Offset;
 	}
 
 	//カメラからの距離が範囲内のときだけターゲットに追従する
