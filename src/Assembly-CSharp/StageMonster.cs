@@ -77,7 +77,6 @@ public class StageMonster : MonoBehaviour, IStageObject, IReceivedHitFallenArea,
 	private void Awake()
 	{
 		m_CalcMoveDirection = new CalcMoveDirection();
-		m_Renderer = GetComponentInChildren<Renderer>();
 		Init();
 	}
 
