@@ -135,6 +135,13 @@ public static class GameScene
         return stage;
     }
 
+    /// <summary>Whether a position lies between the four walls of the scene's movement area.</summary>
+    public static bool IsInsideWalls(Vector3 position)
+    {
+        var walls = UnityEngine.Object.FindObjectOfType<MovementArea>().GetComponentsInChildren<BoxCollider>().Where(c => c.name.StartsWith("Wall")).Select(c => c.bounds).ToArray();
+        return position.x > walls[0].max.x && position.x < walls[1].min.x && position.z > walls[2].max.z && position.z < walls[3].min.z;
+    }
+
     public static MainGameUI MainGameUI(Transform parent)
     {
         var ui = Add<MainGameUI>("MainGameUI", parent);

@@ -47,7 +47,7 @@ var effects = GameScene.EffectManager(root);
 var audio = GameScene.AudioManager(root);
 GameScene.Activate(root);
 var lastState = "";
-for (var frame = 0; frame < 60 * 8; frame++)
+for (var frame = 0; frame < 60 * 25; frame++)
 {
     GameScene.SendContacts();
     Host.Step();
@@ -55,7 +55,8 @@ for (var frame = 0; frame < 60 * 8; frame++)
     if (state != lastState) Console.WriteLine($"frame {Time.frameCount}: state {lastState = state}");
     PrintTexts();
 }
-Console.WriteLine($"  stage monsters left on the stage: {UnityEngine.Object.FindObjectsOfType<StageMonster>().Length}, money {PlayerProgressData.Instance.Money}");
+var stageMonsters = UnityEngine.Object.FindObjectsOfType<StageMonster>();
+Console.WriteLine($"  stage monsters left on the stage: {stageMonsters.Length}, inside the walls: {stageMonsters.Count(m => GameScene.IsInsideWalls(m.transform.position))}, money {PlayerProgressData.Instance.Money}");
 
 Console.WriteLine("== Debug menu: the Open button toggles it, the TimeScale slider sets the time scale ==");
 var openButton = UnityEngine.Object.FindObjectsOfType<DebugButton>().First();

@@ -19,6 +19,7 @@ public class MainGameTests : SceneTest
         var states = new System.Collections.Generic.List<int> { State(mainGame) };
         for (var frame = 0; frame < 60 * 4; frame++)
         {
+            GameScene.SendContacts();
             Host.Step();
             if (states.LastOrDefault() != State(mainGame)) states.Add(State(mainGame));
         }
@@ -31,5 +32,10 @@ public class MainGameTests : SceneTest
         var player = Field<Player>(mainGame, "m_Player");
         Assert.Equal(new Vector3(1.5f, 0.1f, 0f), player.transform.position);   // where the stage's role-2 monster (the dragon) stood
         Assert.Equal(PlayerProgressData.Instance.StageLevel.ToString(), GameObject.FindObjectsOfType<TMPro.TMP_Text>().Single(t => t.name == "StageLevel").text);
+
+        GameScene.Run(10f);   // the stage's walls keep its monsters in
+        var monsters = Object.FindObjectsOfType<StageMonster>();
+        Assert.NotEmpty(monsters);
+        Assert.All(monsters, monster => Assert.True(GameScene.IsInsideWalls(monster.transform.position)));
     }
 }

@@ -193,7 +193,7 @@ namespace Games.Scenes.MainGame.Battle
         }
 
         /// <summary>
-        /// ステージのモンスターを動かし、種別ごとにまとめる
+        /// ステージの壁とモンスターを動かし、モンスターを種別ごとにまとめる
         /// </summary>
         public void CreateStage(Transform stageRoot)
         {
@@ -201,6 +201,7 @@ namespace Games.Scenes.MainGame.Battle
             var stageObjectManager = stageRoot.GetComponentInChildren<StageObjectManager>();
             stageObjectManager.Init(this.OnFalledStageMonster);
             stageObjectManager.StartBehaviour();
+            stageRoot.GetComponentInChildren<MovementArea>().StartBehaviour();
             this.MonsterGroupTable = new MonsterGroupTable(stageRoot.GetComponentsInChildren<StageMonster>());
         }
 
