@@ -157,6 +157,8 @@ void Battle(int collected, int clicks)
     battle.Init(counter, battleUI);
     battle.StartBehaviour(isWin => Console.WriteLine($"  result: {(isWin ? "win" : "lose")} at {Time.time:F1}s"));
     Host.Run(3f);
+    var group = battleUI.GetComponent<CanvasGroup>();
+    Console.WriteLine($"  battle UI shown: alpha {group.alpha}, interactable {group.interactable}");
     var button = battleUI.GetComponentsInChildren<UnitButton>().First(b => b.TypeId == 0);
     for (var i = 0; i < clicks; i++) Click(button);
     Host.Run(15f);

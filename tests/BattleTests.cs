@@ -11,18 +11,19 @@ public class BattleTests : SceneTest
     bool? m_Result;
     int m_ResultCount;
 
-    void Start(int collectedSlimes)
+    void Start(int collectedSlimes, float seconds = 3f, System.Action<StageDataTable.Data> boss = null)
     {
         var root = GameScene.Root();
         GameScene.Player(root);
         m_Battle = GameScene.BattleManager(root);
         m_BattleUI = GameScene.BattleUI(root);
         GameScene.Activate(root, m_BattleUI.Init);
+        boss?.Invoke(StageDataTable.Instance.GetData(PlayerProgressData.Instance.StageLevel));
         var counter = new MonsterCounter();
         counter.AddCount(0, collectedSlimes);
         m_Battle.Init(counter, m_BattleUI);
         m_Battle.StartBehaviour(isWin => { m_Result = isWin; m_ResultCount++; });
-        Host.Run(3f);
+        Host.Run(seconds);
     }
 
     void ClickSlime(int times)
@@ -36,12 +37,18 @@ public class BattleTests : SceneTest
     [Fact]
     public void SlimesSentByTheirButtonWalkToTheEnemyAndWin()
     {
-        Start(3);
-        Assert.Equal("3", m_BattleUI.GetComponentsInChildren<TMPro.TMP_Text>().Single(t => t.name == "UnitCount0").text);
-        ClickSlime(3);
-        Assert.Equal(3, Object.FindObjectsOfType<BattleMonsterPlayer>().Length);
-        Host.Run(6f);
+        Start(4);
+        Assert.Equal(1f, Field<CanvasGroup>(m_BattleUI, "m_CanvasGroup").alpha);
+        Assert.Equal("4", m_BattleUI.GetComponentsInChildren<TMPro.TMP_Text>().Single(t => t.name == "UnitCount0").text);
+        ClickSlime(2);
+        Host.Run(0.6f);
+        ClickSlime(2);   // these arrive after the second has hit the enemy
+        Assert.Equal(4, Object.FindObjectsOfType<BattleMonsterPlayer>().Length);
+        var hitPoints = new System.Collections.Generic.List<float>();
+        for (var frame = 0; frame < 60 * 6; frame++, Host.Step()) hitPoints.Add(Enemy().HP);
+        Assert.Equal(hitPoints.OrderByDescending(hp => hp), hitPoints);   // no arrival heals the enemy
         Assert.True(Enemy().HP < Enemy().MaxHP);
+        Assert.Equal(Enemy().HP / Enemy().MaxHP, Field<UnityEngine.UI.Image>(m_BattleUI.HitPointUI, "m_GaugeImage").fillAmount);
         Host.Run(8f);
         Assert.True(m_Result);
         Host.Run(3f);   // the dead enemy reports its death once
@@ -65,6 +72,29 @@ public class BattleTests : SceneTest
         ClickSlime(3);   // the third click finds no waiting slime
         Assert.Equal(2, Object.FindObjectsOfType<BattleMonsterPlayer>().Length);
         Host.Run(25f);
+        Assert.Equal(1, m_ResultCount);
+    }
+
+    [Fact]
+    public void ASlimeSentDuringTheOpeningFadeIsSmashedAndCountedDead()
+    {
+        Start(2, 0.6f);
+        ClickSlime(1);
+        Host.Run(2.4f);
+        Assert.Empty(Object.FindObjectsOfType<BattleMonsterPlayer>());
+        ClickSlime(1);
+        Host.Run(25f);
+        Assert.False(m_Result);
+        Assert.Equal(1, m_ResultCount);
+    }
+
+    [Fact]
+    public void AllThatCouldJoinDyingIsALoseThoughMoreWereCollected()
+    {
+        Start(BattleConstant.BATTLE_MAX_JOIN + 1, boss: boss => { boss.BossHP = 1000f; boss.BossATK = 100f; });
+        ClickSlime(BattleConstant.BATTLE_MAX_JOIN + 1);
+        Host.Run(20f);
+        Assert.False(m_Result);
         Assert.Equal(1, m_ResultCount);
     }
 }

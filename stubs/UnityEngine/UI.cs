@@ -1,5 +1,6 @@
 // Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events):
-// graphics keep their values, buttons and sliders raise their events; nothing is drawn.
+// graphics keep their values, buttons and sliders raise their events (not through a CanvasGroup
+// that turns interaction or raycasts off); nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,10 +86,17 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
         public Graphic targetGraphic { get; set; }
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public bool IsInteractable() => interactable && enabled;
+        /// <summary>Not interactable while an enabled CanvasGroup on it or a parent is not.</summary>
+        public bool IsInteractable() => interactable && enabled && CanvasGroups().All(g => g.interactable);
+        /// <summary>The enabled CanvasGroups on this object and its parents.</summary>
+        protected IEnumerable<CanvasGroup> CanvasGroups()
+        {
+            for (var t = transform; t != null; t = t.parent)
+                foreach (var group in t.GetComponents<CanvasGroup>()) if (group.enabled) yield return group;
+        }
     }
 
-    /// <summary>Click() stands for a player's click: it reaches onClick and the pointer handlers while interactable.</summary>
+    /// <summary>Click() stands for a player's click: it reaches onClick and the pointer handlers while interactable, unless a CanvasGroup on it or a parent does not block raycasts.</summary>
     public class Button : Selectable, IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
@@ -96,7 +104,7 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) { if (IsInteractable() && isActiveAndEnabled) onClick.Invoke(); }
         public void Click()
         {
-            if (!IsInteractable() || !isActiveAndEnabled) return;
+            if (!IsInteractable() || !isActiveAndEnabled || CanvasGroups().Any(g => !g.blocksRaycasts)) return;
             var data = new PointerEventData(null);
             foreach (var h in GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
             foreach (var h in GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);

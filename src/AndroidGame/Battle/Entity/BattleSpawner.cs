@@ -85,7 +85,13 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         public void SmashingMonstersAll(Action onComplete)
         {
-            m_Monsters.ForEach(monster => { if (monster != null) Destroy(monster.gameObject); });
+            m_Monsters.ForEach(monster =>
+            {
+                if (monster == null) return;
+                // 倒された味方モンスターは死亡として通知
+                if (monster is BattleMonsterPlayer player && player.HP > 0f) player.ReceivedDamage(player.HP);
+                Destroy(monster.gameObject);
+            });
             m_Monsters.Clear();
             onComplete?.Invoke();
         }

@@ -251,7 +251,7 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         private bool IsAllDeadMonsterPlayer()
         {
-            return this.m_DeadMonsterCount >= this.m_StartMonsterCount;
+            return this.m_DeadMonsterCount >= Mathf.Min(this.m_StartMonsterCount, BattleConstant.BATTLE_MAX_JOIN);
         }
 
         /// <summary>
@@ -288,6 +288,7 @@ namespace Games.Scenes.MainGame.Battle
             seq.AppendCallback(() =>
             {
                 this.m_BattleUI.gameObject.SetActive(true);
+                this.m_BattleUI.Disp(true);
                 this.m_LoseVCAM.gameObject.SetActive(false);
                 this.m_BattleVCAM.gameObject.SetActive(true);
                 this.m_BattleUI.WinResultLoseGroupUI.gameObject.SetActive(false);
@@ -568,7 +569,7 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         private void OnStartBattlePlayer()
         {
-            this.GetEnemy().StartBattle();
+
         }
 
         /// <summary>
