@@ -121,7 +121,7 @@ public static class GameScene
             .With("m_Animator", go.AddComponent<Animator>()).With("m_HidenTime", 0.5f);
     }
 
-    /// <summary>A stage: a movement area with four walls (free inside them: 5.5 x 5.5) and the monsters of the stage description.</summary>
+    /// <summary>A stage: a movement area with four walls (free inside them: 10 x 10) and the monsters of the stage description.</summary>
     public static GameObject StagePrefab(string name)
     {
         var stage = Host.Prefab(name);
@@ -327,6 +327,7 @@ public static class GameScene
     public static void SendContacts()
     {
         var colliders = UnityEngine.Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !(c is MeshCollider)).ToArray();
+        s_Contacts.RemoveWhere(pair => !colliders.Contains(pair.Item1) || !colliders.Contains(pair.Item2));
         foreach (var a in colliders.Where(c => c.attachedRigidbody != null))
         {
             foreach (var b in colliders.Where(c => c != a && c.attachedRigidbody != a.attachedRigidbody))

@@ -38,6 +38,19 @@ void Click(Component button)
     Console.WriteLine($"  click {button.name}");
 }
 
+void RunMainGame(MainGame mainGame, float seconds)
+{
+    var lastState = "";
+    for (var frame = 0; frame < 60 * seconds; frame++)
+    {
+        GameScene.SendContacts();
+        Host.Step();
+        var state = MainGameState(mainGame);
+        if (state != lastState) Console.WriteLine($"frame {Time.frameCount}: state {lastState = state}");
+        PrintTexts();
+    }
+}
+
 Console.WriteLine("== Main game: MainGame from its Start, with the debug menu, touch, effects and audio in the scene ==");
 var root = GameScene.Root();
 var mainGame = GameScene.MainGame(root);
@@ -46,15 +59,7 @@ var touch = GameScene.TouchController(root);
 var effects = GameScene.EffectManager(root);
 var audio = GameScene.AudioManager(root);
 GameScene.Activate(root);
-var lastState = "";
-for (var frame = 0; frame < 60 * 25; frame++)
-{
-    GameScene.SendContacts();
-    Host.Step();
-    var state = MainGameState(mainGame);
-    if (state != lastState) Console.WriteLine($"frame {Time.frameCount}: state {lastState = state}");
-    PrintTexts();
-}
+RunMainGame(mainGame, 25f);
 var stageMonsters = UnityEngine.Object.FindObjectsOfType<StageMonster>();
 Console.WriteLine($"  stage monsters left on the stage: {stageMonsters.Length}, inside the walls: {stageMonsters.Count(m => GameScene.IsInsideWalls(m.transform.position))}, money {PlayerProgressData.Instance.Money}");
 
@@ -108,6 +113,16 @@ resultUI.ManagedUpdate();
 Console.WriteLine($"  clicked: {typeof(Games.Scenes.MainGame.UIs.ResultUI).GetField("m_IsClickedButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(resultUI)}");
 Host.Reset();
 
+Console.WriteLine("== Main game at stage level 1, where every monster of the stage is to collect: on to the battle and its result ==");
+PlayerProgressData.Instance.StageLevel = 1;
+root = GameScene.Root();
+mainGame = GameScene.MainGame(root);
+GameScene.Activate(root);
+RunMainGame(mainGame, 15f);
+Console.WriteLine($"  stage level now {PlayerProgressData.Instance.StageLevel}");
+PlayerProgressData.Instance.StageLevel = 0;
+Host.Reset();
+
 Console.WriteLine("== Player: Init, moved by the axes, growing with EXP ==");
 root = GameScene.Root();
 var player = GameScene.Player(root);
@@ -119,7 +134,7 @@ Host.Run(1f);
 Input.SetAxis("Horizontal", 0f);
 Console.WriteLine($"  after 1s of Horizontal: position {player.transform.position}");
 player.OnChangedLevelAction = level => Console.WriteLine($"  level up: {level}");
-foreach (var exp in new[] { 5f, 5f, 20f, 1000f, 1000f })
+foreach (var exp in new[] { 5f, 5f, 20f, 1000f, 1000f, 1000f })
 {
     player.AddEXP(exp);
     Host.Run(0.6f);

@@ -38,4 +38,34 @@ public class MainGameTests : SceneTest
         Assert.NotEmpty(monsters);
         Assert.All(monsters, monster => Assert.True(GameScene.IsInsideWalls(monster.transform.position)));
     }
+
+    [Fact]
+    public void AStageWhoseMonstersAreAllToCollectGoesOnToTheBattleAndAWinCountsOnce()
+    {
+        Analytics.SentEvents.Clear();
+        PlayerProgressData.Instance.StageLevel = 1;   // the stage that collects both kinds of its monsters
+        try
+        {
+            var root = GameScene.Root();
+            var mainGame = GameScene.MainGame(root);
+            GameScene.Activate(root);
+            for (var frame = 0; frame < 60 * 5 && State(mainGame) != 8; frame++)
+            {
+                GameScene.SendContacts();
+                Host.Step();
+            }
+            Assert.Equal(8, State(mainGame));   // CollectPlay, CollectFinish, then Battle
+            GameScene.Run(0.1f);
+            var battle = Field<Games.Scenes.MainGame.Battle.BattleManager>(mainGame, "m_BattleManager");
+            Field<System.Action<bool>>(battle, "OnResultAction")(true);   // what the battle reports on a win
+            GameScene.Run(1f);
+            Assert.Equal(9, State(mainGame));
+            Assert.Equal(2, PlayerProgressData.Instance.StageLevel);
+            Assert.Equal(1, Analytics.SentEvents.Single(e => e.name == "finish_stage").data["stage_level"]);   // the stage just won
+        }
+        finally
+        {
+            PlayerProgressData.Instance.StageLevel = 0;
+        }
+    }
 }

@@ -40,6 +40,24 @@ public class PlayerTests : SceneTest
         Assert.Equal(160f, m_Player.EXP);   // the last level's need: the gauge is full
         var gauge = Field<FillSprite>(m_Player, "m_GaugeFillSprite");
         Assert.Equal(1f, Field<UnityEngine.UI.Image>(gauge, "m_Image").fillAmount);
+        Host.Run(1f);
+        Assert.Equal((5f, 3f), (Hole.Size, m_Player.transform.localScale.x));   // the last level's hole and scale
+        var levels = new System.Collections.Generic.List<int>();
+        m_Player.OnChangedLevelAction = levels.Add;
+        m_Player.AddEXP(1000f);
+        m_Player.AddEXP(1000f);
+        Assert.Equal((5, 160f), (m_Player.Level, m_Player.EXP));   // no level past the table
+        Assert.Empty(levels);
+    }
+
+    [Fact]
+    public void ExtraGravityLiftsWhatFellBelowTheFloorInPlace()
+    {
+        var body = new GameObject("Falling").AddComponent<Rigidbody>();
+        body.gameObject.AddComponent<ExtraGravity>();
+        body.transform.position = new Vector3(3f, -5f, 2f);
+        Host.Step();
+        Assert.Equal(new Vector3(3f, -1f, 2f), body.transform.position);
     }
 
     [Fact]

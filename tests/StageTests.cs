@@ -60,11 +60,11 @@ public class StageTests : SceneTest
         Assert.All(walls, wall => Assert.True(wall.isTrigger));
         area.StartBehaviour();
         Assert.All(walls, wall => Assert.False(wall.isTrigger));
+        Assert.Equal((-5f, 5f, -5f, 5f), (walls[0].bounds.max.x, walls[1].bounds.min.x, walls[2].bounds.max.z, walls[3].bounds.min.z));   // at the 10 x 10 area's edges
         m_Manager.StartBehaviour();
         var dragon = Monster(2);
         GameScene.Run(10f);
-        Assert.InRange(dragon.transform.position.x, -3f, 3f);
-        Assert.InRange(dragon.transform.position.z, -3f, 3f);
+        Assert.True(GameScene.IsInsideWalls(dragon.transform.position));
         area.StopBehaviour();
         Assert.All(walls, wall => Assert.True(wall.isTrigger));
 

@@ -172,6 +172,10 @@ namespace Games.Touchies
                             {
                                 m_TouchType = TouchType.Swipe;
                             }
+                            else if (m_TouchStartPosition == m_TouchEndPosition)
+                            {
+                                m_TouchType = TouchType.Tap;
+                            }
                         }
                         else
                         {

@@ -18,9 +18,9 @@ public class MovementArea : MonoBehaviour, IStageObject {
 		bottomCollider.gameObject.layer = LayerMask.NameToLayer("Wall");
 		bottomCollider.size = new Vector3(m_AreaSize.x, 0.25f, m_AreaSize.y);
 		bottomCollider.center = transform.position + new Vector3(0f, -0.0625f);
-		var sideWallSize = new Vector3(m_AreaSize.x / 2f + m_WallThickness / 2f, m_WallHeight, m_AreaSize.y);
-		var frontWallSize = new Vector3(m_AreaSize.x, m_WallHeight, m_AreaSize.y / 2f + m_WallThickness / 2f);
-		for (var i = 0; i < transform.childCount; i++) {
+		var sideWallSize = new Vector3(m_WallThickness, m_WallHeight, m_AreaSize.y);
+		var frontWallSize = new Vector3(m_AreaSize.x, m_WallHeight, m_WallThickness);
+		for (var i = 0; i < m_WallColliders.Length; i++) {
 			var child = transform.GetChild(i);
 			var wallCollider = child.gameObject.AddComponent<BoxCollider>();
 			var query = child.gameObject.scene.GetRootGameObjects().Where(root => root.TryGetComponent<DebugUtilityScript>(out _));

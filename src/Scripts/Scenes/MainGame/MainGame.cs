@@ -122,11 +122,12 @@ public class MainGame : MonoBehaviour {
 					switch (monsterDescription.role) {
 						case 2: {
 							var playerPos = m_Player.Master.transform.position;
-							var distanceArray = new float[monsterInfo.Amount];
-							if (m_BattleManager.MonsterGroupTable.CreateMonsterGroupArray(monsterInfo.TypeId, out var monsterGroup)) {
-								for (var j = 0; j < monsterGroup.Count; j++) {
-									distanceArray[j] = Vector3.SqrMagnitude(playerPos - monsterGroup[j].transform.position);
-								}
+							if (!m_BattleManager.MonsterGroupTable.CreateMonsterGroupArray(monsterInfo.TypeId, out var monsterGroup)) {
+								break;
+							}
+							var distanceArray = new float[monsterGroup.Count];
+							for (var j = 0; j < monsterGroup.Count; j++) {
+								distanceArray[j] = Vector3.SqrMagnitude(playerPos - monsterGroup[j].transform.position);
 							}
 							var minIndex = 0;
 							var minDistance = distanceArray[0];
@@ -273,7 +274,7 @@ public class MainGame : MonoBehaviour {
 					m_CollectMonsterCounter.AddCount(PlayerProgressData.Instance.SelectMonster, m_BattleManager.StageDescriptionTable.GetGroupAmount(PlayerProgressData.Instance.SelectMonster));
 				}
 				m_MonsterCount = m_StartMonsterCount;
-				m_IsProcessing = true;
+				m_IsProcessing = false;
 				break;
 			}
 			case 1: {
@@ -285,7 +286,8 @@ public class MainGame : MonoBehaviour {
 					var remainCount = m_MonsterCount;
 					if (m_CollectMonsterCounter.TryGetTypeIds(out var typeIds)) {
 						for (var j = 0; j < typeIds.Length; j++) {
-							remainCount -= m_CollectMonsterCounter.GetTotalCount();
+							m_CollectMonsterCounter.TryGetCount(typeIds[j], out var typeCount);
+							remainCount -= typeCount;
 						}
 					} else {
 						remainCount -= m_CollectMonsterCounter.GetTotalCount();
@@ -354,10 +356,10 @@ public class MainGame : MonoBehaviour {
 				m_MainGameUI.InitMainGameResultNode(monsterDescriptionList, stageDescriptionList);
 				m_BattleManager.Init(StageObjectManager.Instance.EntityMonsterCounter, m_MainGameUI.BattleUI);
 				m_BattleManager.StartBehaviour(FinishBattle);
+				m_ElapsedTime = 0f;
 				break;
 			}
 			case 1: {
-				m_ElapsedTime = 0f;
 				UpdateBattleTimer();
 				break;
 			}
@@ -390,7 +392,6 @@ public class MainGame : MonoBehaviour {
 				break;
 			}
 			case 1: {
-				FinishBattle(m_IsWin);
 				break;
 			}
 			case 2: {
@@ -540,8 +541,8 @@ public class MainGame : MonoBehaviour {
 			m_IsWin = true;
 			SoundManager.PlayOnce("se_winning", Vector3.zero, SoundManager.GetSeType());
 			SoundManager.Play("bgm_clear", Vector3.zero, SoundManager.GetBgmType());
-			PlayerProgressData.Instance.StageLevel++;
 			AnalyticsManager.Instance.FinishStage(PlayerProgressData.Instance.StageLevel);
+			PlayerProgressData.Instance.StageLevel++;
 		}
 		m_StateManager.SetState((int)State.Result);
 	}

@@ -9,7 +9,7 @@ public class ExtraGravity : MonoBehaviour {
 	}
 	private void Update() {
 		if (transform.position.y < -1f) {
-			var position = Vector3.down * transform.position.y;
+			var position = transform.position;
 			position.y = -1f;
 			transform.position = position;
 			Rigidbody.velocity = Vector3.down;

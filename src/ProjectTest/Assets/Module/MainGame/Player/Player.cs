@@ -214,7 +214,7 @@ public class Player : MonoBehaviour
 
 	public void UpdateLevel()
 	{
-		if(EXP >= m_CurrLevelData.NeedEXP)
+		if(EXP >= m_CurrLevelData.NeedEXP && PlayerDataTable.Instance.GetData(Level + 1) != null)
 		{
 			m_Level += 1;
 		
@@ -247,23 +247,23 @@ public class Player : MonoBehaviour
 				m_NextLevelData = nextLevelData;
 				
 				SetEXP(EXP - m_CurrLevelData.NeedEXP);
-
-				m_PlayerMover.SetMoveSpeed(m_PlayerParam.MoveSpeed + m_CurrLevelData.MoveSpeed);
-				m_PlayerScaler.SetSource(m_PlayerScaler.TransformCache.localScale.x);
-				m_PlayerScaler.SetTarget(m_CurrLevelData.Scale);
-
-				m_Hole.SetSize(m_CurrLevelData.HoleSize);
-							
-				var holeData = new Hole.Data()
-				{
-					Size = PlayerDataTable.Instance.GetData(Level).HoleSize
-				};
-				m_Hole.Init(holeData);
 			}
 			else
 			{
 				EXP = m_CurrLevelData.NeedEXP;
 			}
+
+			m_PlayerMover.SetMoveSpeed(m_PlayerParam.MoveSpeed + m_CurrLevelData.MoveSpeed);
+			m_PlayerScaler.SetSource(m_PlayerScaler.TransformCache.localScale.x);
+			m_PlayerScaler.SetTarget(m_CurrLevelData.Scale);
+
+			m_Hole.SetSize(m_CurrLevelData.HoleSize);
+						
+			var holeData = new Hole.Data()
+			{
+				Size = PlayerDataTable.Instance.GetData(Level).HoleSize
+			};
+			m_Hole.Init(holeData);
 			
 			OnChangedLevelAction?.Invoke(Level);
 		}
@@ -307,7 +307,7 @@ public class Player : MonoBehaviour
 				if(deepestHoleContractorY == null)
 				{
 					deepestHoleContractorY = contactor;
-					isExsitDown = true;
+					isExsitDown = contactor.IsDown;
 					continue;
 				}
 					
