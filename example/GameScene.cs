@@ -183,6 +183,7 @@ public static class GameScene
     public static BattleUI BattleUI(Transform parent)
     {
         var t = Add<CanvasGroup>("BattleUI", parent).transform;
+        t.gameObject.AddComponent<Canvas>();
         var hitPoint = Add<HitPointUI>("HitPointUI", t).With("m_CanvasGroup", Add<CanvasGroup>("HitPointGroup", t))
             .With("m_Graphic", Add<Image>("HitPointGraphic", t)).With("m_GaugeImage", Add<Image>("HitPointGauge", t));
         var buttons = Enumerable.Range(0, 3).Select(typeId => Add<UnitButton>("UnitButton" + typeId, t).With("m_TypeId", typeId)
@@ -204,7 +205,7 @@ public static class GameScene
         var animator = prefab.AddComponent<Animator>();
         var monster = prefab.AddComponent<T>().With("m_ModelRoot", model.transform).With("m_Animator", animator);
         if (monster is BattleMonsterEnemy)
-            return monster.With("m_HitPointPivot", model.transform).With("m_DeadTime", 1f).With("m_WinMoveSpeed", 0.05f).With("m_WinAttackTime", 1f);
+            return monster.With("m_HitPointPivot", model.transform).With("m_DeadTime", 1f).With("m_WinMoveSpeed", 3f).With("m_WinAttackTime", 1f);
         var agent = prefab.AddComponent<UnityEngine.AI.NavMeshAgent>();
         agent.enabled = false;
         return monster.With("m_TypeId", typeId).With("m_NavMeshAgent", agent).With("m_StagnationDistance", 0.001f).With("m_StagnationTime", 1f)

@@ -63,6 +63,11 @@ public class BattleTests : SceneTest
         Host.Run(20f);
         Assert.False(m_Result);
         Assert.Null(GameObject.FindObjectsOfType<BoxCollider>().FirstOrDefault(c => c.name == "PlayerCastle"));
+
+        var fade = Object.FindObjectOfType<FadeSystem>();
+        FadeSystem.FadeInToImage(0f);   // a fade of no time shows the screen at once
+        Host.Step();
+        Assert.Equal(0f, fade.GetComponent<UnityEngine.UI.Image>().color.a);
     }
 
     [Fact]

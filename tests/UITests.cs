@@ -91,5 +91,29 @@ public class UITests : SceneTest
         Host.Run(1f);
         Assert.Empty(Object.FindObjectsOfType<PointElemUI>());
         Assert.Equal(0, Field<int>(point, "m_ElemCount"));
+
+        point.Play(1f);
+        Host.Run(0.2f);
+        point.Play(2f);
+        Host.Run(0.2f);
+        point.Play(3f);
+        Host.Run(0.15f);   // the first has ended, the others still play
+        point.Play(4f);
+        Assert.Equal(new[] { "2", "3", "4" }, Object.FindObjectsOfType<PointElemUI>().Select(e => Field<TMPro.TMP_Text>(e, "m_Text").text).OrderBy(t => t));
+    }
+
+    [Fact]
+    public void TheBattleOpeningShowsAndHidesAndItsHitPointsAreLaidOverTheCanvas()
+    {
+        Start();
+        var opening = m_UI.BattleUI.OpeningUI;
+        opening.Disp(true);
+        Assert.True(opening.gameObject.activeSelf);
+        opening.Disp(false);
+        Assert.False(opening.gameObject.activeSelf);
+
+        var follower = m_UI.BattleUI.HitPointUI.GetComponent<TargetFollowerUI>();
+        follower.SetPosition(new Vector3(1f, 1f, 5f));   // the viewport's top right corner
+        Assert.Equal(new Vector2(50f, 30f), ((RectTransform)follower.transform).anchoredPosition);   // half the 100 x 100 canvas, with the offset of -20
     }
 }

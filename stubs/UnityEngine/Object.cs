@@ -119,6 +119,11 @@ namespace UnityEngine
         public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent) if (t.TryGetComponent<T>(out var component)) return component;
+            return default;
+        }
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 

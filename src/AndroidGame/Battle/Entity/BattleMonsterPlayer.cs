@@ -375,6 +375,7 @@ namespace Games.Scenes.MainGame.Battle
                             () =>
                             {
                                 // 死亡確定状態に変更
+                                m_ElapsedTime = 0f;
                                 m_StateManager.SetState((int)State.Dead);
 
                                 // 死亡通知

@@ -13,6 +13,8 @@ namespace Games.Scenes.MainGame.Battle.UIs
         /// <param name="isDisp">表示状態</param>
         public void Disp(bool isDisp)
         {
+            // 表示状態を変更
+            gameObject.SetActive(isDisp);
             // 表示を更新
             UpdateUI();
         }

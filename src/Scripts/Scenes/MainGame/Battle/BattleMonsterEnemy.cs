@@ -170,7 +170,7 @@ namespace Games.Scenes.MainGame.Battle
         /// </summary>
         private int WinMoveState()
         {
-            this.transform.position += this.transform.forward * this.m_WinMoveSpeed;
+            this.transform.position += this.transform.forward * this.m_WinMoveSpeed * Time.deltaTime;
             
             if (BattleCollisionHelper.CheckHitGameObject(
                 this.m_ContactPoint, BattleConstant.PLAYER_LAYER_INDEX, out var player))

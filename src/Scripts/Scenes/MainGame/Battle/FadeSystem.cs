@@ -38,6 +38,10 @@ namespace Games.Scenes.MainGame.Battle
             this.m_ToAlpha = toAlpha;
             this.m_Duration = time;
             this.m_ElapsedTime = 0f;
+            if (time <= 0f)
+            {
+                this.m_FadeImage.SetAlpha(toAlpha);
+            }
         }
 
         private void Update()

@@ -171,7 +171,10 @@ namespace Games.Scenes.MainGame.UIs
         {
             m_ComboText.text = combo.ToString();
             yield return new WaitForSeconds(duration);
-            m_ComboText.text = string.Empty;
+            if(m_ComboText.text == combo.ToString())
+            {
+                m_ComboText.text = string.Empty;
+            }
         }
 
         public IEnumerator CreateMainGameScore(int score)

@@ -73,7 +73,8 @@ public class PointUI : MonoBehaviour
 			m_ElemCount -= 1;
 		}
 		
-		var pointElemUI = m_CreatePointElemUIs[m_ElemCount];
+		// 再生していない要素を優先して使う
+		var pointElemUI = System.Array.Find(m_CreatePointElemUIs, elem => !elem.gameObject.activeSelf) ?? m_CreatePointElemUIs[m_ElemCount];
 		m_ElemCount++;
 		
 		pointElemUI.transform.SetAsLastSibling();

@@ -35,6 +35,7 @@ public class TargetFollowerUI : MonoBehaviour
 	public void Init()
 	{
 		m_RectTrans = GetComponent<RectTransform>();
+		if(m_Canvas == null) m_Canvas = GetComponentInParent<Canvas>();
 	}
 
 	public void SetRootCanvas(Camera camera)
