@@ -6,7 +6,7 @@ public static class IEnumerableExtension
 {
     public static int NearestLess( this IEnumerable<int> self, int target )
     {
-        return self.Aggregate( ( min, c ) => Math.Abs( target - c ) < Math.Abs( target - min ) && c < target ? c : min );
+        return self.Where( c => c < target ).Aggregate( ( min, c ) => Math.Abs( target - c ) < Math.Abs( target - min ) ? c : min );
     }
 
     public static IEnumerable<T> OrEmptyIfNull<T>( this IEnumerable<T> collection )

@@ -52,13 +52,14 @@ public static class ScrollRectExtension
                 0f,
                 ( ( curTrans.localPosition.y * -1 ) / ( self.content.rect.height - rectLocalTrans.rect.height ) )
             );
-
-            if ( normalizedPosition.y < 0f )
-                normalizedPosition.y = 0f;
-
-            if ( 1f < normalizedPosition.y )
-                normalizedPosition.y = 1f;
         }
+
+        // 高さが同じ(0割り)の場合も0にする
+        if ( !( 0f <= normalizedPosition.y ) )
+            normalizedPosition.y = 0f;
+
+        if ( 1f < normalizedPosition.y )
+            normalizedPosition.y = 1f;
 
         self.normalizedPosition = normalizedPosition;
     }

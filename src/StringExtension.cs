@@ -63,6 +63,7 @@ public static class StringExtension
 	public static string ToTitleCase( this string self )
 	{
 		if ( self == null || self.Length == 0 ) { return self; }
+		if ( self.Length == 1 ) { return self.ToUpper(); }
 
 		string substring = self.Substring( 1 );
 		var lowercaseArray = substring.ToLower();
@@ -76,7 +77,7 @@ public static class StringExtension
 
 			retval += ( i == 0 )	// first character
 			? char.ToUpper( self[ i ] ) + lowercaseArray[ i ].ToString()
-			: substring.Substring( i, 1 ) == "_"
+			: substring.Substring( i, 1 ) == "_" && i + 1 < substring.Length
 				? substring.Substring( ++i, 1 ).ToUpper()	// Split by foreach
 				: lowercaseArray[ i ].ToString();
 		}
@@ -104,11 +105,11 @@ public static class StringExtension
 	/// <summary>渡された文字列を Snake Case の文字列に変換します</summary>
 	public static string PascalToSnakeCase( this string self )
 	{
-		string camel = ToTitleCase( self );
+		string camel = Regex.Replace( self, "(?<!^)(?=[A-Z])", "_" );
 		char[] splitter = { '_' };
 		var camelList = camel.Split( splitter );
 
-		for ( var i = 1; i < camelList.Length; i++ )
+		for ( var i = 0; i < camelList.Length; i++ )
 		{
 			camelList[ i ] = camelList[ i ].ToLower();
 		}
@@ -189,8 +190,9 @@ public static class StringExtension
 
 		foreach ( var text in texts )
 		{
+			if ( retVal.Length > 0 )
+				retVal = retVal.Append( separator );
 			retVal = retVal.Append( text );
-			retVal = retVal.Append( separator );
 		}
 
 		return retVal;

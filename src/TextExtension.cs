@@ -111,7 +111,7 @@ public static class TextExtension
     {
         var urlEndIndex = text.IndexOf( HYPER_LINK_URL_END, startIndex );
 
-        return urlEndIndex;
+        return -1 != urlEndIndex ? urlEndIndex : int.MaxValue;
     }
 
     /// <summary>ハイパーリンクの終了タグのIndexを取得する</summary>
@@ -119,7 +119,7 @@ public static class TextExtension
     {
         var endIndex = text.IndexOf( HYPER_LINK_END, startIndex );
 
-        return endIndex;
+        return -1 != endIndex ? endIndex : int.MaxValue;
     }
 
     /// <summary>指定されたIndexから退避する</summary>

@@ -41,6 +41,7 @@ public class DebugMenuTests : SceneTest
         ulongSlider.InputField.onEndEdit.Invoke("42");
         Assert.Equal((true, 8, 42ul), (flag, count, big));
         Assert.Equal("8", intSlider.InputField.text);
+        Assert.Equal("Count", Field<TMPro.TMP_Text>(intSlider, "m_Text").text);
 
         flag = false;
         count = 1;

@@ -47,7 +47,7 @@ public class EffectAudioTests : SceneTest
         var mixer = Field<AudioMixer>(audio, "m_AudioMixer");
         audio.SetMuteSE(true);
         mixer.GetFloat("volume_SE", out var muted);
-        Assert.Equal(-40f, muted, 3);
+        Assert.Equal(-80f, muted, 3);   // the mixer's floor: silent
         audio.SetMuteSE(false);
         Assert.Equal(1f, mixer.GetLinearVolumeFromMixerGroup("volume_SE"), 3);
     }

@@ -14,6 +14,9 @@ public class UtilityTests : SceneTest
     {
         Assert.Equal("<color=red>hp</color>", "hp".Red());
         Assert.Equal("SnakeCase", "snake_case".SnakeToPascalCase());
+        Assert.Equal(("A", "Ab"), ("a".ToTitleCase(), "ab_".SnakeToPascalCase()));
+        Assert.Equal("pascal_case", "PascalCase".PascalToSnakeCase());
+        Assert.Equal("a, b", StringExtension.Combine(", ", "a", "b"));
         Assert.Equal("123", "１２３".ToUpperNum());
         Assert.Equal("   é", "é".PadLeftInBytes(5, 65001));   // é is 2 bytes in UTF-8
         Assert.Equal(new[] { "abc", "de" }, "abcde".SubstringAtCount(3));
@@ -27,6 +30,7 @@ public class UtilityTests : SceneTest
     public void EnumerablesAndLinq()
     {
         Assert.Equal(7, new[] { 1, 7, 9, 12 }.NearestLess(8));
+        Assert.Equal(7, new[] { 9, 7 }.NearestLess(8));   // 9 is as near, but not less
         Assert.Empty(((int[])null).OrEmptyIfNull());
         Assert.Contains(new[] { 4, 5, 6 }.RandomAt(), new[] { 4, 5, 6 });
         var query = new[] { 1, 2, 3 }.AsQueryable();
@@ -41,6 +45,8 @@ public class UtilityTests : SceneTest
         const string LINK = "see <a href=\"https://example.invalid\">here</a> now";
         text.SetTextWithEllipsis(LINK);
         Assert.Equal(LINK, text.text);
+        text.SetTextWithEllipsis("see <a href=\"https://example.invalid\">here");   // no closing tag
+        Assert.Equal("see <a href=\"https://example.invalid\">here", text.text);
         text.SetTextWithEllipsis(null);
         Assert.Equal("", text.text);
         var tmp = new GameObject("tmp").AddComponent<TextMeshProUGUI>();
@@ -81,6 +87,14 @@ public class UtilityTests : SceneTest
         item.localPosition = new Vector3(0f, -150f, 0f);
         scroll.ScrollItemVisible(item);
         Assert.Equal(new Vector2(0f, 0.5f), scroll.normalizedPosition);
+        scroll.content.sizeDelta = new Vector2(400f, 400f);   // wider than the view too
+        item.localPosition = new Vector3(0f, -1000f, 0f);
+        scroll.ScrollItemVisible(item);
+        Assert.Equal(1f, scroll.normalizedPosition.y);
+        scroll.content.sizeDelta = new Vector2(400f, 100f);   // as high as the view
+        item.localPosition = Vector3.zero;
+        scroll.ScrollItemVisible(item);
+        Assert.Equal(0f, scroll.normalizedPosition.y);
     }
 
     [Fact]
@@ -110,8 +124,8 @@ public class UtilityTests : SceneTest
         RuntimeLitShaderParamChanger.ChangeTransparency(material, true);
         Assert.Equal((int)UnityEngine.Rendering.BlendMode.SrcAlpha, material.GetInt("_SrcBlend"));
         Assert.Equal((int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha, material.GetInt("_DstBlend"));
-        Assert.True(material.IsKeywordEnabled("_ALPHATEST_ON"));
+        Assert.Equal((true, 3000), (material.IsKeywordEnabled("_SURFACE_TYPE_TRANSPARENT"), material.renderQueue));
         RuntimeLitShaderParamChanger.ChangeTransparency(material, false);
-        Assert.Equal((1, false), (material.GetInt("_ZWrite"), material.IsKeywordEnabled("_ALPHATEST_ON")));
+        Assert.Equal((1, false, 2000), (material.GetInt("_ZWrite"), material.IsKeywordEnabled("_SURFACE_TYPE_TRANSPARENT"), material.renderQueue));
     }
 }

@@ -65,6 +65,7 @@ namespace UnityEngine
         public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
         public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
         public bool IsKeywordEnabled(string keyword) => m_Keywords.Contains(keyword);
+        public int renderQueue { get; set; } = -1;
     }
 
     public class Texture : Object { }
@@ -199,6 +200,7 @@ namespace UnityEngine.Audio
 
 namespace UnityEngine.Rendering
 {
+    public enum RenderQueue { Geometry = 2000, Transparent = 3000 }
     public enum BlendMode { Zero = 0, One = 1, DstColor = 2, SrcColor = 3, OneMinusDstColor = 4, SrcAlpha = 5, OneMinusSrcColor = 6, DstAlpha = 7, OneMinusDstAlpha = 8, SrcAlphaSaturate = 9, OneMinusSrcAlpha = 10 }
 }
 

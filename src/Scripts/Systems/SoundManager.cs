@@ -49,7 +49,7 @@ namespace Systems.SoundManagement {
 
 		/// <summary>同じサウンドが再生中でなければ再生する</summary>
 		public static AudioSource PlayOnce(string name, Vector3 position, SoundType type) {
-			if (s_SeSources.Exists(se => se != null && se.isPlaying && se.clip.name == name)) {
+			if (s_SeSources.Exists(se => se != null && se.isPlaying && se.clip.name == name) || (s_BgmSource != null && s_BgmSource.isPlaying && s_BgmSource.clip.name == name)) {
 				return null;
 			}
 			return Play(name, position, type);

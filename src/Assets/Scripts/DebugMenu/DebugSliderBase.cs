@@ -34,6 +34,7 @@ public abstract class DebugSliderBase<T> : MonoBehaviour, IDebugValueUpdatable
     public virtual void Init(string title, Func<T> getter, Action<T> setter, T min, T max)
     {
         m_Title = title;
+        m_Text.text = $"{title}";
         m_Getter = getter;
         m_Setter = setter;
     }

@@ -135,7 +135,11 @@ namespace Games.Effects
             {
                 foreach (Effect effect in pair.Value)
                 {
-                    Destroy(effect.gameObject);
+                    // 親と一緒に破棄されたエフェクトは除く
+                    if (effect != null)
+                    {
+                        Destroy(effect.gameObject);
+                    }
                 }
 
                 pair.Value.Clear();

@@ -132,10 +132,10 @@ namespace Games.Audios
             m_AudioMixer.SetFloat(VOLUME_SE, ConvertVolume2dB(isMute ? 0.0f : 1.0f));
         }
 
-        // 0.01~1に変換して渡す
+        // 0.0001~1に変換して渡す(0.0001はミキサーの最小の-80dB)
         private float ConvertVolume2dB(float volume)
         {
-            return 20.0f * Mathf.Log10(Mathf.Clamp(volume, 0.01f, 1.0f));
+            return 20.0f * Mathf.Log10(Mathf.Clamp(volume, 0.0001f, 1.0f));
         }
     }
 }

@@ -21,7 +21,8 @@ namespace Common
                 material.SetInt("_ZWrite", 0);
                 material.SetInt("_Surface", (int)SurfaceType.Transparent);
                 material.SetInt("_Blend", (int)BlendMode.Alpha);
-                material.EnableKeyword("_ALPHATEST_ON");
+                material.EnableKeyword("_SURFACE_TYPE_TRANSPARENT");
+                material.renderQueue = (int)UnityEngine.Rendering.RenderQueue.Transparent;
             }
             else
             {
@@ -29,7 +30,8 @@ namespace Common
                 material.SetInt("_ZWrite", 1);
                 material.SetInt("_Surface", (int)SurfaceType.Opaque);
                 material.SetInt("_Blend", (int)BlendMode.Alpha);
-                material.DisableKeyword("_ALPHATEST_ON");
+                material.DisableKeyword("_SURFACE_TYPE_TRANSPARENT");
+                material.renderQueue = (int)UnityEngine.Rendering.RenderQueue.Geometry;
             }
 
             SetupMaterialBlendMode(material);
@@ -75,6 +77,12 @@ namespace Common
                         material.SetInt("_ZWrite", 0);
                         break;
                 }
+            }
+            else
+            {
+                // 不透明設定
+                material.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+                material.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.Zero);
             }
         }
 
