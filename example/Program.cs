@@ -113,7 +113,7 @@ resultUI.ManagedUpdate();
 Console.WriteLine($"  clicked: {typeof(Games.Scenes.MainGame.UIs.ResultUI).GetField("m_IsClickedButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(resultUI)}");
 Host.Reset();
 
-Console.WriteLine("== Main game at stage level 1, where every monster of the stage is to collect: on to the battle and its result ==");
+Console.WriteLine("== Main game at stage level 1, which collects both kinds of its wandering monsters: on to the battle and its result ==");
 PlayerProgressData.Instance.StageLevel = 1;
 root = GameScene.Root();
 mainGame = GameScene.MainGame(root);

@@ -43,7 +43,7 @@ public class MainGameTests : SceneTest
     public void AStageWhoseMonstersAreAllToCollectGoesOnToTheBattleAndAWinCountsOnce()
     {
         Analytics.SentEvents.Clear();
-        PlayerProgressData.Instance.StageLevel = 1;   // the stage that collects both kinds of its monsters
+        PlayerProgressData.Instance.StageLevel = 1;   // the stage that collects both kinds of its wandering monsters
         try
         {
             var root = GameScene.Root();
