@@ -5,7 +5,7 @@ public static class ScrollRectExtension
 {
     public static void ScrollItemVisible( this ScrollRect self, RectTransform rectTransItem )
     {
-        var verticalOrHorizontalLayoutGroup = self.content.GetComponent<HorizontalOrVerticalLayoutGroup>() ?? null;
+        var verticalOrHorizontalLayoutGroup = self.content.GetComponent<HorizontalOrVerticalLayoutGroup>();
 
         RectOffset rectOffset;
 

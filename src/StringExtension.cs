@@ -72,9 +72,6 @@ public static class StringExtension
 
 		for ( var i = 0; i < lowercaseArray.Length; ++i )
 		{
-			// first character is capital
-			var capitalArray = lowercaseArray[ i ].ToString().ToUpper();
-
 			retval += ( i == 0 )	// first character
 			? char.ToUpper( self[ i ] ) + lowercaseArray[ i ].ToString()
 			: substring.Substring( i, 1 ) == "_" && i + 1 < substring.Length

@@ -4,8 +4,6 @@ public static class TextureExtension
 {
     public static Texture Copy( this Texture self )
     {
-        var texture = Object.Instantiate( self );
-
-        return texture;
+        return Object.Instantiate( self );
     }
 }

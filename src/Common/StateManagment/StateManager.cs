@@ -15,7 +15,7 @@ namespace Common.StateManagment
         protected TKey m_PrevState;
 
         // ステートの更新関数
-        protected System.Func<TKey> m_StateFunc;
+        protected Func<TKey> m_StateFunc;
 
         // ステートと更新メソッドを紐づける
         protected Dictionary<TKey, Func<TKey>> m_StateFuncs;
@@ -153,7 +153,7 @@ namespace Common.StateManagment
         /// <summary>
         /// ステートを追加します。
         /// </summary>
-        public void AddState(TKey key, System.Func<TKey> stateFunc)
+        public void AddState(TKey key, Func<TKey> stateFunc)
         {
             this.m_StateFuncs[key] = stateFunc;
         }

@@ -115,9 +115,7 @@ namespace Games.Effects
             EffectParam.EffectData effectData = this.m_EffectParam.GetData(type);
 
             // インスタンスの生成
-            var effect = Instantiate(effectData.Prefab) as GameObject;
-
-            return effect;
+            return Instantiate(effectData.Prefab);
         }
 
         /// <summary>

@@ -19,7 +19,6 @@ public class CollectFinishUI : SimpleAnimationUI
     //成功失敗によってスプライトを入れ替える
     public void ChangeTextSrite(bool isCompletedCollect)
     {
-        int num = isCompletedCollect ? 0 : 1;
-        m_TextImage.sprite = m_TextSprites[num];
+        m_TextImage.sprite = m_TextSprites[isCompletedCollect ? 0 : 1];
     }
 }

@@ -166,7 +166,7 @@ public class DebugMenu : SingletonMonoBehaviour<DebugMenu>
     {
 
         var data = m_DebugParam.GetUIData(type);
-        var go = Instantiate(data.Prefab) as GameObject;
+        var go = Instantiate(data.Prefab);
         go.transform.SetParent(m_CurrParent, false);
         return go.GetComponent<T>();
     }

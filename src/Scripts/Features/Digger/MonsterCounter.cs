@@ -40,11 +40,10 @@ public class MonsterCounter {
 		return typeIds.Length > 0;
 	}
 	public int GetTotalCount() {
-		var num = 0;
-		var values = m_CountTable.Values;
-		foreach (var item in values) {
-			num += item;
+		var total = 0;
+		foreach (var count in m_CountTable.Values) {
+			total += count;
 		}
-		return num;
+		return total;
 	}
 }

@@ -31,7 +31,7 @@ public class MovementArea : MonoBehaviour, IStageObject {
 			wallCollider.isTrigger = true;
 			switch (i) {
 				case 0: {
-					wallCollider.center = new Vector3((0f - m_AreaSize.x) / 2f - m_WallThickness / 2f, m_WallHeight / 2f);
+					wallCollider.center = new Vector3(-m_AreaSize.x / 2f - m_WallThickness / 2f, m_WallHeight / 2f);
 					wallCollider.size = sideWallSize;
 					m_WallColliders[0] = wallCollider;
 					break;
@@ -43,7 +43,7 @@ public class MovementArea : MonoBehaviour, IStageObject {
 					break;
 				}
 				case 2: {
-					wallCollider.center = new Vector3(0f, m_WallHeight / 2f, (0f - m_AreaSize.y) / 2f - m_WallThickness / 2f);
+					wallCollider.center = new Vector3(0f, m_WallHeight / 2f, -m_AreaSize.y / 2f - m_WallThickness / 2f);
 					wallCollider.size = frontWallSize;
 					m_WallColliders[2] = wallCollider;
 					break;
@@ -58,14 +58,12 @@ public class MovementArea : MonoBehaviour, IStageObject {
 		}
 	}
 	public void StartBehaviour() {
-		var wallColliders = m_WallColliders;
-		foreach (var wallCollider in wallColliders) {
+		foreach (var wallCollider in m_WallColliders) {
 			wallCollider.isTrigger = false;
 		}
 	}
 	public void StopBehaviour() {
-		var wallColliders = m_WallColliders;
-		foreach (var wallCollider in wallColliders) {
+		foreach (var wallCollider in m_WallColliders) {
 			wallCollider.isTrigger = true;
 		}
 	}

@@ -33,7 +33,7 @@ public class MainGame : MonoBehaviour {
 		NextStage,
 	}
 
-	Common.StateManagment.StateManager<int> m_StateManager;
+	StateManager<int> m_StateManager;
 	float m_ElapsedTime;
 	bool m_IsProcessing;
 	bool m_IsWin;
@@ -44,7 +44,7 @@ public class MainGame : MonoBehaviour {
 
 	void Start() {
 		m_MainGameUI.Init();
-		m_StateManager = new Common.StateManagment.StateManager<int>(6);
+		m_StateManager = new StateManager<int>((int)State.CollectPlay);
 		m_StateManager.AddChangeStateTrigger((int)State.Title, (int)State.CollectPlay);
 		m_StateManager.AddChangeStateTrigger((int)State.Title, (int)State.CollectFinish);
 		m_StateManager.AddChangeStateTrigger((int)State.CollectFinish, (int)State.Battle);
@@ -221,7 +221,7 @@ public class MainGame : MonoBehaviour {
 			case 1: {
 				if (!m_IsProcessing) {
 					m_IsProcessing = true;
-					SoundManager.Play("pre_bgm_" + 3.ToString("00"), Vector3.zero, SoundManager.GetBgmType());
+					SoundManager.Play("pre_bgm_03", Vector3.zero, SoundManager.GetBgmType());
 				}
 				break;
 			}
@@ -462,10 +462,10 @@ public class MainGame : MonoBehaviour {
 		m_Player.Invalidate();
 		if (m_CollectMonsterCounter != null && 0 <= count) {
 			m_MainGameUI.ChangeActiveCollectNode(true);
-			m_MainGameUI.ChangeCollectNodeValue((float)m_CollectMonsterCounter.GetTotalCount() / (float)m_StartMonsterCount);
+			m_MainGameUI.ChangeCollectNodeValue((float)m_CollectMonsterCounter.GetTotalCount() / m_StartMonsterCount);
 		} else {
 			m_MainGameUI.ChangeActiveTotalNode(true);
-			m_MainGameUI.ChangeTotalNodeValue((float)m_MonsterCount / (float)m_StartMonsterCount);
+			m_MainGameUI.ChangeTotalNodeValue((float)m_MonsterCount / m_StartMonsterCount);
 		}
 		Resources.UnloadUnusedAssets();
 	}
@@ -521,11 +521,11 @@ public class MainGame : MonoBehaviour {
 			FinishBattle(false);
 			return;
 		}
-		if (!(m_ElapsedTime >= 3f)) {
+		if (m_ElapsedTime < 3f) {
 			return;
 		}
 		var count = m_MonsterCount - (m_StartMonsterCount - m_BattleManager.MonsterGroupTable.GetTotalCount());
-		if (m_BattleManager.MonsterGroupTable.TryGetTypeIds(PlayerProgressData.Instance.SelectMonster, out var _)) {
+		if (m_BattleManager.MonsterGroupTable.TryGetTypeIds(PlayerProgressData.Instance.SelectMonster, out _)) {
 			if (m_BattleManager.MonsterGroupTable.TryGetCount(PlayerProgressData.Instance.SelectMonster, out var selectCount)) {
 				count = selectCount;
 			}

@@ -385,7 +385,7 @@ namespace Games.Scenes.MainGame.Battle
                         continue;
                     }
 
-                    if (monster is BattleMonsterEnemy enemy)
+                    if (monster is BattleMonsterEnemy)
                     {
                         continue;
                     }
@@ -447,9 +447,9 @@ namespace Games.Scenes.MainGame.Battle
         {
             foreach (var monster in this.m_MonsterSpawner.GetMonsters())
             {
-                if (monster is BattleMonsterPlayer)
+                if (monster is BattleMonsterPlayer player)
                 {
-                    (monster as BattleMonsterPlayer).StartWin();
+                    player.StartWin();
                     break;
                 }
             }

@@ -6,8 +6,8 @@ public class CalcMoveDirection {
 	LayerMask m_LayerMask;
 
 	public bool TryGetRandomDirection(Vector3 position, float distance, ref Vector3 moveDir) {
-		var hitDirections = new Vector3[30];
-		var hitNormals = new Vector3[30];
+		var hitDirections = new Vector3[RANDOM_COUNT_MAX];
+		var hitNormals = new Vector3[RANDOM_COUNT_MAX];
 		var hitCount = 0;
 		var origin = new Vector3(position.x, 1.5f, position.z);
 		var directions = new Vector3[8] {
@@ -35,13 +35,12 @@ public class CalcMoveDirection {
 			var list = new List<Vector3>(hitCount);
 			for (var j = 0; j < hitCount; j++) {
 				Physics.Raycast(origin, hitDirections[j], out var hitInfo2, distance, m_LayerMask);
-				if (!(hitInfo2.transform == null)) {
+				if (hitInfo2.transform != null) {
 					list.Add(hitNormals[j]);
 				}
 			}
 			if (list.Count != 0) {
-				var normalized = list[0].normalized;
-				moveDir = -normalized;
+				moveDir = -list[0].normalized;
 				return true;
 			}
 		}
