@@ -56,7 +56,7 @@ public class Hole : MonoBehaviour
 
 	public void SetCanFallMaterial(bool canFall)
 	{
-		m_HoleMaterial.SetFloat(PROPATY_CAN_FALL, canFall ? 1f : 0f);
+		m_HoleMaterial.SetFloat(PROPERTY_CAN_FALL, canFall ? 1f : 0f);
 	}
 
 	private void FixedUpdate()
@@ -104,7 +104,7 @@ public class Hole : MonoBehaviour
 	{
 	}
 
-	private static readonly int PROPATY_CAN_FALL = Shader.PropertyToID("_CanFall");
+	private static readonly int PROPERTY_CAN_FALL = Shader.PropertyToID("_CanFall");
 
 	[SerializeField]
 	private PolygonCollider2D m_Hole2DCollider;

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public static class TextExtension
 {
-    public class EvalationData
+    public class EvacuationData
     {
         public int m_startIdx;
         public string m_text;
@@ -40,7 +40,7 @@ public static class TextExtension
 
     public static void Hyphenation( this Text self, string text )
     {
-        var evacuationTexts = new Stack<EvalationData>();
+        var evacuationTexts = new Stack<EvacuationData>();
 
 
         // ハイパーリンク書き換え
@@ -68,7 +68,7 @@ public static class TextExtension
     }
 
     /// <summary>ハイパーリンクを退避する</summary>
-    private static string EvacuationHyperLink( string text, Stack<EvalationData> evacuationTexts )
+    private static string EvacuationHyperLink( string text, Stack<EvacuationData> evacuationTexts )
     {
         while ( true )
         {
@@ -84,9 +84,9 @@ public static class TextExtension
 
             if ( endIndex == int.MaxValue ) break;
 
-            EvalationText( ref text, endIndex, HYPER_LINK_END.Length, evacuationTexts );
+            EvacuationText( ref text, endIndex, HYPER_LINK_END.Length, evacuationTexts );
 
-            EvalationText( ref text, startIndex, urlEndIndex - startIndex + HYPER_LINK_URL_END.Length, evacuationTexts );
+            EvacuationText( ref text, startIndex, urlEndIndex - startIndex + HYPER_LINK_URL_END.Length, evacuationTexts );
         }
 
         return text;
@@ -123,9 +123,9 @@ public static class TextExtension
     }
 
     /// <summary>指定されたIndexから退避する</summary>
-    private static void EvalationText( ref string text, int startIndex, int length, Stack<EvalationData> evacuationTexts )
+    private static void EvacuationText( ref string text, int startIndex, int length, Stack<EvacuationData> evacuationTexts )
     {
-        evacuationTexts.Push( new EvalationData
+        evacuationTexts.Push( new EvacuationData
         {
             m_startIdx = startIndex,
             m_text = text.Substring( startIndex, length ),
@@ -135,7 +135,7 @@ public static class TextExtension
     }
 
     /// <summary>禁止文の行末処理</summary>
-    private static bool HyphenationLineHeadWarp( ref string text, int startCharIndex, Stack<EvalationData> evacuationTexts )
+    private static bool HyphenationLineHeadWarp( ref string text, int startCharIndex, Stack<EvacuationData> evacuationTexts )
     {
         // 先頭行禁則じゃない
         if ( Array.IndexOf( LINE_HEAD_WARPS.ToArray(), text[ startCharIndex ] ) == -1 ) return false;
@@ -149,7 +149,7 @@ public static class TextExtension
         // 末尾の禁則文を退避
         for ( ; 0 <= startCharIndex && Array.IndexOf( LINE_HEAD_WARPS.ToArray(), text[ startCharIndex ] ) != -1; --startCharIndex )
         {
-            evacuationTexts.Push( new EvalationData { m_startIdx = startCharIndex, m_text = text.Substring( startCharIndex, 1 ) } );
+            evacuationTexts.Push( new EvacuationData { m_startIdx = startCharIndex, m_text = text.Substring( startCharIndex, 1 ) } );
 
             text = text.Remove( startCharIndex, 1 );
         }
@@ -168,7 +168,7 @@ public static class TextExtension
         }
 
         // 退避物をスタックから取り出す
-        EvalationData evacuationText = null;
+        EvacuationData evacuationText = null;
 
         while ( evacuationCnt < evacuationTexts.Count )
         {
@@ -190,7 +190,7 @@ public static class TextExtension
     }
 
     /// <summary>区切り文の行末処理</summary>
-    private static bool HyphenationSeparationWarp( ref string text, int startCharIndex, Stack<EvalationData> evacuationTexts )
+    private static bool HyphenationSeparationWarp( ref string text, int startCharIndex, Stack<EvacuationData> evacuationTexts )
     {
         // 次の文字が区切り文でない
         if ( Array.IndexOf( SEPARATION_WARPS.ToArray(), text[ startCharIndex ] ) == -1 ) return false;

@@ -292,8 +292,8 @@ public class Player : MonoBehaviour
 		System.Array.Resize(ref colliders, resultCount);
 
 		// 穴の最深にいたIHoleContactor
-		IHoleContactor deepestHoleContractorY = null;
-		var isExsitDown = false;
+		IHoleContactor deepestHoleContactor = null;
+		var isExistDown = false;
 			
 		foreach(var hitObj in colliders)
 		{
@@ -304,30 +304,30 @@ public class Player : MonoBehaviour
 
 			if(contactor != null)
 			{
-				if(deepestHoleContractorY == null)
+				if(deepestHoleContactor == null)
 				{
-					deepestHoleContractorY = contactor;
-					isExsitDown = contactor.IsDown;
+					deepestHoleContactor = contactor;
+					isExistDown = contactor.IsDown;
 					continue;
 				}
 					
 				//最深にいる落下可能なデータと比較
 				if(contactor.IsDown)
 				{
-					isExsitDown = true;
+					isExistDown = true;
 					
-					if(contactor.HolePivot.position.y < deepestHoleContractorY.HolePivot.position.y)
+					if(contactor.HolePivot.position.y < deepestHoleContactor.HolePivot.position.y)
 					{
-						deepestHoleContractorY = contactor;
+						deepestHoleContactor = contactor;
 					}
 				}
 				else
 				{
-					if(!isExsitDown)
+					if(!isExistDown)
 					{
-						if(contactor.HolePivot.position.y < deepestHoleContractorY.HolePivot.position.y)
+						if(contactor.HolePivot.position.y < deepestHoleContactor.HolePivot.position.y)
 						{
-							deepestHoleContractorY = contactor;
+							deepestHoleContactor = contactor;
 						}
 					}
 				}
@@ -345,10 +345,10 @@ public class Player : MonoBehaviour
 			{
 				if(!m_HoleContactorList.Contains(contactor))
 				{
-					OnEneterContactorHole(contactor);
+					OnEnterContactorHole(contactor);
 
 					//最深にいるIHoleContactor(もっとも穴を通過している)
-					if(contactor == deepestHoleContractorY)
+					if(contactor == deepestHoleContactor)
 					{
 						Status status = contactor.Status;
 						
@@ -412,7 +412,7 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	void OnEneterContactorHole(IHoleContactor contactor)
+	void OnEnterContactorHole(IHoleContactor contactor)
 	{
 		m_HoleContactorList.Add(contactor);
 	}

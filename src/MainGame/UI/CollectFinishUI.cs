@@ -17,7 +17,7 @@ public class CollectFinishUI : SimpleAnimationUI
     Sprite[] m_TextSprites;
 
     //成功失敗によってスプライトを入れ替える
-    public void ChangeTextSrite(bool isCompletedCollect)
+    public void ChangeTextSprite(bool isCompletedCollect)
     {
         m_TextImage.sprite = m_TextSprites[isCompletedCollect ? 0 : 1];
     }

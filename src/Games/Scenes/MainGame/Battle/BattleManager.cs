@@ -145,7 +145,7 @@ namespace Games.Scenes.MainGame.Battle
 
             this.m_MonsterSpawner.SetSpawnCount(entryCount);
 
-            List<(int type, float power)> spawnMosnterParams =
+            List<(int type, float power)> spawnMonsterParams =
                 new List<(int, float)>(entryCount);
 
             int collectCount = 0;
@@ -154,7 +154,7 @@ namespace Games.Scenes.MainGame.Battle
             {
                 for (var count = 0; count < allMonsters[collectMonster.Key]; ++count)
                 {
-                    spawnMosnterParams.Add(
+                    spawnMonsterParams.Add(
                         (collectMonster.Key, GameDataManager.Instance.GameData.MonsterPowerParams[collectMonster.Key]));
 
                     if (++collectCount >= BattleConstant.BATTLE_MAX_JOIN)
@@ -169,7 +169,7 @@ namespace Games.Scenes.MainGame.Battle
                 }
             }
 
-            this.m_MonsterSpawner.Create(spawnMosnterParams, this.m_MonsterRoot);
+            this.m_MonsterSpawner.Create(spawnMonsterParams, this.m_MonsterRoot);
             this.m_StateManager = new StateManager<int>((int)State.None);
             this.m_StateManager.AddState((int)State.FadeOut, this.FadeOutState);
             this.m_StateManager.AddState((int)State.Setup, this.SetupState);

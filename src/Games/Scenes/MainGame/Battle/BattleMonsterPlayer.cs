@@ -96,7 +96,7 @@ namespace Games.Scenes.MainGame.Battle
         private AnimationList m_AnimationList = null;
 
         /// <summary>現在のモデル</summary>
-        private MonsterModel _GetCurrentMonsterModel => m_ModelRoot.GetComponentInChildren<MonsterModel>();
+        private MonsterModel CurrentMonsterModel => m_ModelRoot.GetComponentInChildren<MonsterModel>();
 
         /// <summary>
         /// 更新
@@ -222,7 +222,7 @@ namespace Games.Scenes.MainGame.Battle
                 // NavMeshの移動先を設定
                 m_NavMeshAgent.SetDestination(m_MovePoint.position);
 
-                // 取得すした道のりが歩ける状態の道のりでない場合は中断
+                // 取得した道のりが歩ける状態の道のりでない場合は中断
                 if (m_NavMeshAgent.pathStatus != NavMeshPathStatus.PathComplete)
                 {
                     return (int)State.Move;
@@ -262,7 +262,7 @@ namespace Games.Scenes.MainGame.Battle
             }
 
             // 現在のモデルのポインタを取得
-            var currentModel = _GetCurrentMonsterModel;
+            var currentModel = CurrentMonsterModel;
 
             // 実在するかチェック
             if (currentModel != null)

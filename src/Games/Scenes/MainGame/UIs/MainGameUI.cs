@@ -112,7 +112,7 @@ namespace Games.Scenes.MainGame.UIs
 
         public IEnumerator OnCollectFinishTextAnimationIfCollect(CancellationToken ct)
         {
-            m_CollectUI.CollectFinishUI.ChangeTextSrite(true);
+            m_CollectUI.CollectFinishUI.ChangeTextSprite(true);
             yield return PlayAnimation(m_CollectUI.CollectFinishUI, ct);
         }
 
